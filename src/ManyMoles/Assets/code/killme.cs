@@ -1,0 +1,22 @@
+using UnityEngine;
+public class killme : MonoBehaviour {
+
+	public killme(){
+	}
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void death(){
+
+		Object.DestroyObject(this.gameObject);
+		
+	}
+}
