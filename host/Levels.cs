@@ -424,7 +424,7 @@ static class Levels
         Add<sidevisible>(side);
 
         var enemy = Obj("Enemy", tag: "enemy");
-        Add<BoxCollider>(enemy);
+        Add<BoxCollider>(enemy).size = new Vector3(0.7f, 1, 0.7f); // slim enough that enemies stepping side by side do not touch
         var body = Add<Rigidbody>(enemy);
         Add<MeshRenderer>(enemy);
         Add<Enemy>(enemy).life = Engine.Asset(life);
