@@ -106,10 +106,11 @@ static class Levels
         Btn("Quit", menu.transform);
 
         var loading = Panel("LoadingScreen", menu.transform);
-        Add<Image>(loading);
+        var pictures = Sprites("loading picture", 5);
+        Add<Image>(loading).sprite = pictures[0];
         var rot = Add<LoadRot>(loading);
         rot.enabled = false;
-        Set(rot, "pics", Sprites("loading picture", 5));
+        Set(rot, "pics", pictures);
         Add<ToolTips>(Label("Tip", loading.transform).gameObject);
         var fade = Obj("Fade", menu.transform);
         Add<Image>(fade);
@@ -358,13 +359,13 @@ static class Levels
         Add<miscButtonFunc>(gt.endgameExpertScreen);
         Btn("ExpertContinue", gt.endgameExpertScreen.transform);
         status.expertEndGameNum = Label("ExpertWave", gt.endgameExpertScreen.transform);
+        Add<ExpertControl>(Obj("ExpertControl")); // chooses the corruption that the bonus screen then shows
         var bonuses = Obj("Bonuses");
         var bonusManager = Add<BonusManager>(bonuses);
         foreach (FieldInfo f in typeof(BonusManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
             if (f.FieldType == typeof(Text)) f.SetValue(bonusManager, Label(f.Name, gt.endgameExpertScreen.transform));
             else if (f.FieldType == typeof(GameObject)) f.SetValue(bonusManager, Panel(f.Name, bonuses.transform));
         Add<AccurateTime>(Obj("AccurateTime"));
-        Add<ExpertControl>(Obj("ExpertControl"));
 
         var fader = Obj("Fader", canvas.transform);
         var fadeImage = Obj("FadeImage", fader.transform);

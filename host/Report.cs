@@ -40,12 +40,27 @@ static class Report
             if (mainCamLaser.cammy != null && mainCamLaser.cammy.GetComponent<GrayscaleEffect>().enabled) lines.Add("the screen is grey");
         }
         else lines.Add($"unlocked: vision {Abilities.visionActive}, quake {Abilities.earthActive}, teleport {Abilities.teleportActive}, expert {Abilities.hardcoreActive}");
+        if (Application.loadedLevel == 0)
+            lines.Add("upgrade segments lit: " + string.Join(", ", new[] { "Speed", "Luck", "Cooldown" }.Select(row =>
+            {
+                var lit = Engine.objects.Where(g => g.name.StartsWith(row + "Seg") && g.GetComponent<Image>().enabled).ToList();
+                return row + " " + lit.Count + " (" + lit.Count(g => g.GetComponent<Image>().color.g > 0.5f) + " new)";
+            })));
+        lines.Add($"move speed {Abilities.movespeed}  drop chance {Enemy.dropchance * 100}%  cooldown {Abilities.vision_CD}");
         lines.Add($"talent points {Abilities.getTalents()}  cicada level {Abilities.getCicadaLevel()}  XP {Abilities.getExp()}/{Abilities.getExpReq()}  speed {PointsSystem.getMove()}  luck {PointsSystem.getLuck()}  cooldown {PointsSystem.getCD()}");
         lines.Add("panels shown: " + string.Join(", ", Levels.Panels.Where(p => p != null && p.activeInHierarchy).Select(p => p.name)));
-        var texts = Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g =>
+        var shown = Engine.objects.Where(g => g.activeInHierarchy).ToList();
+        lines.Add("buttons: " + string.Join(", ", shown.Where(g => g.GetComponent<Button>() != null)
+            .Select(g => g.name + (g.GetComponent<Button>().interactable ? "" : " (locked)"))));
+        lines.Add("controls: " + string.Join(", ", shown.Select(g =>
+            g.GetComponent<Toggle>() is Toggle t ? g.name + " " + (t.isOn ? "on" : "off")
+            : g.GetComponent<Slider>() is Slider s ? g.name + " " + s.value
+            : g.GetComponent<InputField>() is InputField f ? g.name + " \"" + f.text + "\"" : null).Where(c => c != null)));
+        var texts = shown.SelectMany(g =>
             new[] { g.GetComponent<Text>() is Text t && t.enabled && t.text != "" ? g.name + ": " + t.text.Replace("\n", " / ") : null,
-                    g.GetComponent<TextMesh>() is TextMesh m && m.text != "" ? g.name + ": " + m.text : null }).Where(s => s != null);
-        lines.Add("texts: " + string.Join(" | ", texts));
+                    g.GetComponent<TextMesh>() is TextMesh m && m.text != "" ? g.name + ": " + m.text : null,
+                    g.GetComponent<Image>() is Image i && i.enabled && i.sprite != null ? g.name + ": [" + i.sprite.name + "]" : null }).Where(s => s != null);
+        lines.Add("texts and pictures: " + string.Join(" | ", texts));
         Console.WriteLine(string.Join(Environment.NewLine, lines));
     }
 }

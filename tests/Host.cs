@@ -46,3 +46,59 @@ static class Host
         return found;
     }
 }
+
+/// <summary>A host played command by command: each command's output comes back with a `show` after it.</summary>
+sealed class Session : IDisposable
+{
+    readonly Process process;
+    public readonly string Data;
+
+    public Session(string data = null, int seed = 1)
+    {
+        Data = data ?? Host.NewDataFolder();
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Biolith.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false,
+        };
+        start.Environment["BIOLITH_DATA"] = Data;
+        start.Environment["BIOLITH_SEED"] = seed.ToString();
+        process = Process.Start(start);
+        Send("");
+    }
+
+    public string Send(string commands)
+    {
+        process.StandardInput.Write(commands + "\nshow\n");
+        process.StandardInput.Flush();
+        var output = new System.Text.StringBuilder();
+        string line;
+        while ((line = process.StandardOutput.ReadLine()) != null)
+        {
+            output.AppendLine(line);
+            if (line.StartsWith("texts and pictures:")) break;
+        }
+        Assert.DoesNotContain("exception", output.ToString());
+        return output.ToString();
+    }
+
+    /// <summary>A tile where an enemy of the weapon's colour stands, from a `show`.</summary>
+    public static int Target(string shown, bool matching = true)
+    {
+        string weapon = Host.Line(shown, "weapon").Split(' ')[1];
+        foreach (string e in Host.Line(shown, "enemies").Split(':')[1].Split(','))
+        {
+            string[] parts = e.Trim().Split(' ');
+            if (parts.Length == 2 && (parts[1] == weapon) == matching) return int.Parse(parts[0]);
+        }
+        return -1;
+    }
+
+    public void Dispose()
+    {
+        try { process.StandardInput.Write("quit\n"); process.StandardInput.Close(); } catch (IOException) { }
+        if (!process.WaitForExit(10000)) process.Kill();
+        process.Dispose();
+    }
+}

@@ -283,14 +283,16 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, int> values;
+        static string valuesFile;
         static string File => System.IO.Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
         static Dictionary<string, int> Values
         {
             get
             {
-                if (values == null)
+                if (values == null || valuesFile != File)
                 {
                     values = new Dictionary<string, int>();
+                    valuesFile = File;
                     if (System.IO.File.Exists(File))
                         foreach (string line in System.IO.File.ReadAllLines(File))
                         {

@@ -34,5 +34,8 @@ public class debugger : MonoBehaviour {
 	}
 
 	public void DeleteAll(){
+		foreach (string file in System.IO.Directory.GetFiles (MelvotroInternal.internalPathName, "*.dat"))
+			System.IO.File.Delete (file);
+		PlayerPrefs.DeleteAll ();
 	}
 }
