@@ -15,6 +15,11 @@ static class Levels
         "enemies step", "level up", "death music", "laser", "dud", "life dropped", "life collected", "fx13", "talent click", "fx15",
         "tile chosen", "wave complete", "quake", "corrupted quake", "fx20", "expert wave complete", "shield hit", "teleport", "corrupted teleport" };
 
+    // Materials are assets: what the scripts change on them lasts from one level to the next, as in Unity.
+    static readonly Material[] EnemyMats = ColourNames.Select(c => new Material { name = "enemy " + c }).ToArray();
+    static readonly Material BoardMat = new Material { name = "board" }, Vines = new Material { name = "vines" };
+    static readonly Material[] LaserMats = { new Material { name = "laser 1" }, new Material { name = "laser 2" } };
+
     /// <summary>The panels whose showing and hiding a player notices.</summary>
     public static readonly HashSet<GameObject> Panels = new HashSet<GameObject>();
 
@@ -49,6 +54,8 @@ static class Levels
         Panels.Add(g);
         return g;
     }
+    public static T Get<T>(object o, string field) =>
+        (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
     static T Add<T>(GameObject g) where T : Component => g.AddComponent<T>();
     static void Set(object o, string field, object value) =>
         o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
@@ -181,12 +188,11 @@ static class Levels
     // Level 1: the board.
     static void Board()
     {
-        var enemyMats = ColourNames.Select(c => Mat("enemy " + c)).ToArray();
         var status = Add<staticStatus>(Obj("Status"));
-        status.enemyMats = enemyMats;
+        status.enemyMats = EnemyMats;
         var levelMats = Add<LevelMaterialController>(Obj("LevelMaterials"));
-        levelMats.levelChanger = Mat("board");
-        levelMats.Enemy = enemyMats;
+        levelMats.levelChanger = BoardMat;
+        levelMats.Enemy = EnemyMats;
         levelMats.LevelTexture = Enumerable.Range(1, 5).Select(i => new Texture2D { name = "board " + i }).ToArray();
 
         var board = Obj("Board");
@@ -246,7 +252,7 @@ static class Levels
         {
             var l = Obj("Laser" + i, tag: "_laser" + i, y: 1);
             Add<LineRenderer>(l);
-            Add<MeshRenderer>(l).sharedMaterial = Mat("laser " + i);
+            Add<MeshRenderer>(l).sharedMaterial = LaserMats[i - 1];
             Add<laser>(l);
             return l;
         }).ToArray();
@@ -320,7 +326,7 @@ static class Levels
         gt.hourGlassOutside = Img("HourglassFrame", canvas.transform);
         gt.tickTockCube = tick.gameObject;
         (gt.eyepic, gt.shockpic, gt.telepic) = (eyePic, quakePic, telePic);
-        gt.vines = Mat("vines");
+        gt.vines = Vines;
         (gt.laser1, gt.laser2) = (lasers[0], lasers[1]);
         gt.visionStartTile = tiles.tiles[28 - 1];
         gt.StartRings = Gates("StartRings", 30);

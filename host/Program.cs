@@ -13,8 +13,15 @@ static class Program
     const string Help = "commands: tap NAME | click NAME METHOD [ARG] | set NAME VALUE | wait SECONDS | focus on|off | show | quit";
     static bool building;
 
-    static int Main()
+    static int Main(string[] args)
     {
+        // --screen WIDTHxHEIGHT: the phone's screen (1920x1080 unless given)
+        int at = Array.IndexOf(args, "--screen");
+        if (at >= 0 && at + 1 < args.Length)
+        {
+            string[] size = args[at + 1].Split('x');
+            (Screen.width, Screen.height) = (int.Parse(size[0]), int.Parse(size[1]));
+        }
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.BuildLevel = level => { building = true; try { Levels.Build(level); } finally { building = false; } };

@@ -27,17 +27,25 @@ static class Report
         if (Application.loadedLevel == 1)
         {
             lines.Add("weapon " + Colour(staticStatus.c1) + (Abilities.visionshot > 0 ? $" (vision: any colour, {Abilities.visionshot} shots)" : ""));
-            lines.Add("cicada tile " + staticStatus.currentPosition + (cicada.godmode ? " shielded" : "") + (cicada.foward ? " walking" : ""));
+            Quaternion q = mainCamLaser.sCic.transform.rotation;
+            int facing = ((int)Math.Round(2 * Math.Atan2(q.y, q.w) * 180 / Math.PI) % 360 + 360) % 360;
+            lines.Add("cicada tile " + staticStatus.currentPosition + " facing " + facing + (cicada.godmode ? " shielded" : "") + (cicada.foward ? " walking" : ""));
             var enemies = GameObject.FindGameObjectsWithTag("enemy").Select(g => g.GetComponent<Enemy>())
                 .OrderBy(e => e.mypos).Select(e => $"{e.mypos} {Levels.ColourNames[Math.Max(0, e.outColor)]}{(e.activea == 1 ? "" : " down")}");
             lines.Add("enemies (tile colour): " + string.Join(", ", enemies));
-            var lifeDrops = Engine.objects.Where(g => g.activeInHierarchy && g.GetComponent<RotateLife>() != null).Select(g => Levels.TileAt(g.transform.position)).ToArray();
+            var lifeDrops = Engine.objects.Where(g => g.activeInHierarchy && g.GetComponent<RotateLife>() != null)
+                .Select(g => Levels.TileAt(g.transform.position) + (Levels.Get<bool>(g.GetComponent<RotateLife>(), "flashing") ? " (flashing)" : "")).ToArray();
             if (lifeDrops.Length > 0) lines.Add("life drops on tiles: " + string.Join(", ", lifeDrops));
             lines.Add("abilities: " + Ability("Vision", Abilities.visionActive, Abilities.visionCorrupted, Abilities.vision_current) + "; "
                 + Ability("Quake", Abilities.earthActive, Abilities.earthCorrupted, Abilities.ultrasonic_Shot_current) + "; "
                 + Ability("Teleport", Abilities.teleportActive, Abilities.teleCorrupted, Abilities.burrow_current)
                 + (Abilities.abilityINUSE ? "; in use" : "") + (GameTime.enemiesHalted() ? "; enemies halted" : ""));
             if (mainCamLaser.cammy != null && mainCamLaser.cammy.GetComponent<GrayscaleEffect>().enabled) lines.Add("the screen is grey");
+            if (Program.Find("HitFlash").GetComponent<SpriteRenderer>().enabled) lines.Add("the hit flash shows");
+            int corpses = Engine.objects.Count(g => g.GetComponent<FractureEnabled>() is FractureEnabled f && f.getBoard());
+            AudioSource music = GameObject.FindWithTag("musicControl")?.GetComponent<AudioSource>();
+            lines.Add($"hourglass {GameTime.gt.hourImage.fillAmount:0.00}  level bar {GameTime.gt.sb.size:0.00}  corpses on the board {corpses}  camera size {Program.Find("Main Camera").GetComponent<Camera>().orthographicSize}"
+                + $"  board {LevelMaterialController._levelMaterialController.levelChanger.mainTexture?.name}  music {music?.clip?.name} pitch {music?.pitch:0.00}{(music != null && music.isPlaying ? "" : " (stopped)")}");
         }
         else lines.Add($"unlocked: vision {Abilities.visionActive}, quake {Abilities.earthActive}, teleport {Abilities.teleportActive}, expert {Abilities.hardcoreActive}");
         if (Application.loadedLevel == 0)
@@ -59,7 +67,9 @@ static class Report
         var texts = shown.SelectMany(g =>
             new[] { g.GetComponent<Text>() is Text t && t.enabled && t.text != "" ? g.name + ": " + t.text.Replace("\n", " / ") : null,
                     g.GetComponent<TextMesh>() is TextMesh m && m.text != "" ? g.name + ": " + m.text : null,
-                    g.GetComponent<Image>() is Image i && i.enabled && i.sprite != null ? g.name + ": [" + i.sprite.name + "]" : null }).Where(s => s != null);
+                    g.GetComponent<Image>() is Image i && i.enabled && i.sprite != null ? g.name + ": [" + i.sprite.name + "]" : null,
+                    g.name.EndsWith("Circle") ? g.name + $": fill {g.GetComponent<Image>().fillAmount:0.00}" : null,
+                    g.name.Contains("Spin") ? g.name : null }).Where(s => s != null);
         lines.Add("texts and pictures: " + string.Join(" | ", texts));
         Console.WriteLine(string.Join(Environment.NewLine, lines));
     }

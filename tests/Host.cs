@@ -15,9 +15,9 @@ static class Host
         return dir;
     }
 
-    public static string Play(string script, string data = null, int seed = 1)
+    public static string Play(string script, string data = null, int seed = 1, string args = "")
     {
-        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Biolith.dll"))
+        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Biolith.dll") + args)
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
@@ -38,6 +38,9 @@ static class Host
     public const string NewGame = "click NewGame loadingScreenNewGame\nclick TutorialNo loadingScreenNewGame\nwait 5\n";
 
     /// <summary>The last `show` report's line that starts with the given words.</summary>
+    public static int Number(string output, string start, string after) =>
+        int.Parse(System.Text.RegularExpressions.Regex.Match(Line(output, start), System.Text.RegularExpressions.Regex.Escape(after) + "(-?\\d+)").Groups[1].Value);
+
     public static string Line(string output, string start)
     {
         string found = null;
@@ -83,22 +86,46 @@ sealed class Session : IDisposable
         return output.ToString();
     }
 
-    /// <summary>A tile where an enemy of the weapon's colour stands, from a `show`.</summary>
+    /// <summary>The nearest tile to the cicada where an enemy of the weapon's colour (or another) stands, from a `show`.</summary>
     public static int Target(string shown, bool matching = true)
     {
         string weapon = Host.Line(shown, "weapon").Split(' ')[1];
-        foreach (string e in Host.Line(shown, "enemies").Split(':')[1].Split(','))
+        int best = -1;
+        foreach (var (tile, colour) in Standing(shown))
+            if ((colour == weapon) == matching && (best < 0 || Distance(tile, Cicada(shown)) < Distance(best, Cicada(shown)))) best = tile;
+        return best;
+    }
+
+    public static System.Collections.Generic.IEnumerable<(int tile, string colour)> Standing(string shown)
+    {
+        foreach (string e in Host.Line(shown, "enemies").Split(':')[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
         {
             string[] parts = e.Trim().Split(' ');
-            if (parts.Length == 2 && (parts[1] == weapon) == matching) return int.Parse(parts[0]);
+            if (parts.Length == 2) yield return (int.Parse(parts[0]), parts[1]);
         }
-        return -1;
     }
+
+    public static int Cicada(string shown) => int.Parse(Host.Line(shown, "cicada").Split(' ')[2]);
+    public static int Distance(int a, int b) => Math.Abs((a - 1) / 8 - (b - 1) / 8) + Math.Abs((a - 1) % 8 - (b - 1) % 8);
 
     public void Dispose()
     {
         try { process.StandardInput.Write("quit\n"); process.StandardInput.Close(); } catch (IOException) { }
         if (!process.WaitForExit(10000)) process.Kill();
         process.Dispose();
+    }
+}
+
+static class Play
+{
+    /// <summary>Shoots matching enemies until the wave's last one falls; returns the last output.</summary>
+    public static string ClearWave(Session game, string shown)
+    {
+        for (int shots = 0; shots < 80 && Host.Line(shown, "wave").Contains("remaining ") && !Host.Line(shown, "wave").Contains("remaining 0 "); shots++)
+        {
+            int target = Session.Target(shown);
+            shown = game.Send(target < 0 ? "wait 0.2" : "tap Tile" + target + "\nwait 0.85");
+        }
+        return shown;
     }
 }

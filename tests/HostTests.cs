@@ -11,6 +11,6 @@ public class HostTests
         Assert.StartsWith("wave 1  lives 0  score 0  remaining 28", Host.Line(output, "wave "));
         Assert.Equal(28, Host.Line(output, "enemies").Split(':')[1].Split(',').Length);
         Assert.Matches("^weapon (blue|black|green|grey|red|yellow)$", Host.Line(output, "weapon"));
-        Assert.Equal("cicada tile 29", Host.Line(output, "cicada"));
+        Assert.Equal("cicada tile 29 facing 0", Host.Line(output, "cicada"));
     }
 }

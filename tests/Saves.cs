@@ -26,8 +26,9 @@ static class Saves
         SaveAndLoad.SaveMyTalents();
     }
 
-    public static void Game(string data, int wave, int lives = 0, int score = 0, bool expert = false, int tutorial = -1)
+    public static void Game(string data, int wave, int lives = 0, int score = 0, bool expert = false, int tutorial = -1, int cooldown = 0)
     {
+        Abilities.vision_current = Abilities.ultrasonic_Shot_current = Abilities.burrow_current = cooldown;
         Folder(data);
         Abilities.hardisinuse = expert;
         TutorialMode.tutorialmode = tutorial >= 0;

@@ -43,7 +43,8 @@ namespace UnityEngine.UI
     }
     public class Scrollbar : Selectable
     {
-        public float size { get; set; }
+        float barSize;
+        public float size { get => barSize; set => barSize = Mathf.Clamp01(value); }
     }
     public class InputField : Selectable
     {
