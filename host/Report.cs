@@ -13,6 +13,9 @@ static class Report
         return i < 0 ? "none" : Levels.ColourNames[i];
     }
 
+    static string TileColour(Color c) =>
+        c == staticStatus.greenTile ? "green" : c == staticStatus.blueTile ? "blue" : c == Color.red ? "red" : c == Color.black ? "black" : "white";
+
     static string Ability(string name, bool unlocked, bool corrupted, int cooldown)
     {
         string state = corrupted ? "corrupted" : !unlocked ? "locked" : cooldown > 0 ? "cooling down " + cooldown : "ready";
@@ -40,11 +43,15 @@ static class Report
                 + Ability("Quake", Abilities.earthActive, Abilities.earthCorrupted, Abilities.ultrasonic_Shot_current) + "; "
                 + Ability("Teleport", Abilities.teleportActive, Abilities.teleCorrupted, Abilities.burrow_current)
                 + (Abilities.abilityINUSE ? "; in use" : "") + (GameTime.enemiesHalted() ? "; enemies halted" : ""));
-            if (mainCamLaser.cammy != null && mainCamLaser.cammy.GetComponent<GrayscaleEffect>().enabled) lines.Add("the screen is grey");
+            if (mainCamLaser.cammy.GetComponent<GrayscaleEffect>().enabled) lines.Add("the screen is grey");
+            if (mainCamLaser.spartical.activeSelf) lines.Add("vision particles fly");
+            var lit = gameBoardManager.GBM.tiles.Where(t => t.GetComponent<MeshRenderer>().enabled).Select(t =>
+                t.GetComponent<touch>().cicadaonme + " " + TileColour(t.GetComponent<MeshRenderer>().material.color));
+            lines.Add("tiles lit: " + string.Join(", ", lit));
             if (Program.Find("HitFlash").GetComponent<SpriteRenderer>().enabled) lines.Add("the hit flash shows");
             int corpses = Engine.objects.Count(g => g.GetComponent<FractureEnabled>() is FractureEnabled f && f.getBoard());
             AudioSource music = GameObject.FindWithTag("musicControl")?.GetComponent<AudioSource>();
-            lines.Add($"hourglass {GameTime.gt.hourImage.fillAmount:0.00}  level bar {GameTime.gt.sb.size:0.00}  corpses on the board {corpses}  camera size {Program.Find("Main Camera").GetComponent<Camera>().orthographicSize}"
+            lines.Add($"hourglass {GameTime.gt.hourImage.fillAmount:0.00}  level bar {GameTime.gt.sb.size:0.00}  corpses on the board {corpses}  camera size {Program.Find("Main Camera").GetComponent<Camera>().orthographicSize} at {mainCamLaser.cammy.transform.position.x:0.0},{mainCamLaser.cammy.transform.position.z:0.0}"
                 + $"  board {LevelMaterialController._levelMaterialController.levelChanger.mainTexture?.name}  music {music?.clip?.name} pitch {music?.pitch:0.00}{(music != null && music.isPlaying ? "" : " (stopped)")}");
         }
         else lines.Add($"unlocked: vision {Abilities.visionActive}, quake {Abilities.earthActive}, teleport {Abilities.teleportActive}, expert {Abilities.hardcoreActive}");

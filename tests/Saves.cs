@@ -29,6 +29,7 @@ static class Saves
     public static void Game(string data, int wave, int lives = 0, int score = 0, bool expert = false, int tutorial = -1, int cooldown = 0)
     {
         Abilities.vision_current = Abilities.ultrasonic_Shot_current = Abilities.burrow_current = cooldown;
+        Abilities.visionOnCD = Abilities.shockOnCD = Abilities.teleportOnCD = cooldown > 0;
         Folder(data);
         Abilities.hardisinuse = expert;
         TutorialMode.tutorialmode = tutorial >= 0;
