@@ -13,7 +13,7 @@ public class BoardTests
         string start = Host.Play(Host.NewGame + "show\nwait 1\nshow");
         string[] shows = start.Split("> show");
         Assert.Contains("Lives: 00 | Wave: 01/50 | Score: 0", shows[1]);
-        Assert.Contains("camera size 5  board board 1  music music 1", shows[1]);
+        Assert.Contains("camera size 5 at 0.0,0.0  board board 1  music music 1", shows[1]);
         Assert.True(Host.Number(shows[2], "hourglass", "hourglass 0.") < Host.Number(shows[1], "hourglass", "hourglass 0."));
         Assert.Contains("camera size 6.43", Host.Play(Host.NewGame + "show", args: " --screen 1024x768"));
 
