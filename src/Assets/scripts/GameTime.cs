@@ -390,7 +390,7 @@ public class GameTime : MonoBehaviour {
 		bool unordered = false;
 		while (unordered == false) {
 			unordered = true;
-			for (int i = 0; i < mag.Length - 2; i++) {
+			for (int i = 0; i < mag.Length - 1; i++) {
 				if (mag [i] > mag [i + 1]) {
 					unordered = false;
 					int change = mag [i];
@@ -439,7 +439,7 @@ public class GameTime : MonoBehaviour {
 		for (int x = 0; x < g.Length; x++) {
 			if (g [x] != null) {
 				g [x].GetComponent<Enemy> ().move = true;
-				if (Abilities.hardisinuse && x == lastOne) {
+				if (Abilities.hardisinuse && x == lastOne - 1) {
 					g [x].GetComponent<Enemy> ().theLastOne ();
 				}
 			}
