@@ -195,6 +195,7 @@ static class Levels
         levelMats.Enemy = EnemyMats;
         levelMats.LevelTexture = Enumerable.Range(1, 5).Select(i => new Texture2D { name = "board " + i }).ToArray();
 
+        var gt = Add<GameTime>(Obj("GameTime")); // starts before the tutorial, which reads GameTime.gt
         var board = Obj("Board");
         var tiles = Add<gameBoardManager>(board);
         for (int n = 1; n <= 64; n++)
@@ -277,7 +278,7 @@ static class Levels
         var disc = Obj("CorruptedDisc", corrupted.transform, x: -3, z: 14);
         var discSelector = Add<corruptedDiscSelector>(disc);
         discSelector.sr = Add<SpriteRenderer>(disc);
-        discSelector.eye = new Sprite { name = "eye" };
+        discSelector.eye = discSelector.sr.sprite = new Sprite { name = "eye" };
         discSelector.earth = new Sprite { name = "earth" };
         discSelector.teleport = new Sprite { name = "teleport" };
         laserCam.CorruptedEffect = corrupted;
@@ -319,7 +320,6 @@ static class Levels
         var canvas = Obj("Canvas");
         var raycaster = Add<GraphicRaycaster>(canvas);
 
-        var gt = Add<GameTime>(Obj("GameTime"));
         gt.ScoreUI = Label("Score", canvas.transform).gameObject;
         gt.sb = Add<Scrollbar>(Obj("LevelBar", canvas.transform));
         gt.hourImage = Img("Hourglass", canvas.transform);
@@ -328,7 +328,7 @@ static class Levels
         (gt.eyepic, gt.shockpic, gt.telepic) = (eyePic, quakePic, telePic);
         gt.vines = Vines;
         (gt.laser1, gt.laser2) = (lasers[0], lasers[1]);
-        gt.visionStartTile = tiles.tiles[28 - 1];
+        gt.visionStartTile = tiles.tiles[29 - 1];
         gt.StartRings = Gates("StartRings", 30);
         gt.EndRings = Gates("EndRings", 34);
 
@@ -368,7 +368,7 @@ static class Levels
         Add<ExpertControl>(Obj("ExpertControl")); // chooses the corruption that the bonus screen then shows
         var bonuses = Obj("Bonuses");
         var bonusManager = Add<BonusManager>(bonuses);
-        foreach (FieldInfo f in typeof(BonusManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+        foreach (FieldInfo f in typeof(BonusManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             if (f.FieldType == typeof(Text)) f.SetValue(bonusManager, Label(f.Name, gt.endgameExpertScreen.transform));
             else if (f.FieldType == typeof(GameObject)) f.SetValue(bonusManager, Panel(f.Name, bonuses.transform));
         Add<AccurateTime>(Obj("AccurateTime"));
@@ -395,6 +395,7 @@ static class Levels
         Panels.Add(popup);
 
         var arrow = Obj("Arrow", x: -3, z: 11);
+        arrow.transform.localScale = new Vector3(0, 1, 1); // hidden until ArrowControl grows it
         Add<ArrowControl>(arrow).childSR = Add<SpriteRenderer>(Obj("ArrowSprite", arrow.transform));
         var hit = Obj("HitFlash");
         Add<SpriteRenderer>(hit);
@@ -504,9 +505,13 @@ static class Levels
 /// <summary>Where the tutorial's enemies stand (scene data the code names only in part).</summary>
 static class TutorialLayout
 {
+    // First tutorial: the blue target on 21; the yellow on 38 that the code moves to (5,5) = 37 and whose kill drops
+    // the life; 46 steps to 38 and then onto the cicada on 37 to show a hit; the rest far away for the timed part.
     public static readonly (int tile, int colour)[] Start =
-        { (38, 5), (21, 0), (1, 4), (8, 2), (57, 1), (64, 3), (4, 5), (61, 4), (25, 2) };
-    public static readonly (int tile, int colour)[] Vision = { (12, 4), (44, 2), (30, 5) };
+        { (21, 0), (38, 5), (46, 2), (1, 4), (8, 2), (57, 1), (64, 3), (4, 5), (61, 4) };
+    // Vision and Teleport tutorials: three enemies away from the cicada's tile.
+    public static readonly (int tile, int colour)[] Vision = { (12, 4), (44, 2), (32, 5) };
+    // Quake tutorial: the cicada's whole row and column.
     public static readonly (int tile, int colour)[] Quake =
         new[] { 25, 26, 27, 28, 30, 31, 32, 5, 13, 21, 37, 45, 53, 61 }.Select((t, i) => (t, i % 6)).ToArray();
 }

@@ -34,7 +34,8 @@ static class Report
             int facing = ((int)Math.Round(2 * Math.Atan2(q.y, q.w) * 180 / Math.PI) % 360 + 360) % 360;
             lines.Add("cicada tile " + staticStatus.currentPosition + " facing " + facing + (cicada.godmode ? " shielded" : "") + (cicada.foward ? " walking" : ""));
             var enemies = GameObject.FindGameObjectsWithTag("enemy").Select(g => g.GetComponent<Enemy>())
-                .OrderBy(e => e.mypos).Select(e => $"{e.mypos} {Levels.ColourNames[Math.Max(0, e.outColor)]}{(e.activea == 1 ? "" : " down")}");
+                .OrderBy(e => e.mypos).Select(e => $"{e.mypos} {Levels.ColourNames[Math.Max(0, e.outColor)]}{(e.activea == 1 ? "" : " down")}"
+                    + (e.GetComponentInChildren<shields>() is shields s && s.isShieldOn() ? " shield " + Colour(s.checkShieldColor()) : ""));
             lines.Add("enemies (tile colour): " + string.Join(", ", enemies));
             var lifeDrops = Engine.objects.Where(g => g.activeInHierarchy && g.GetComponent<RotateLife>() != null)
                 .Select(g => Levels.TileAt(g.transform.position) + (Levels.Get<bool>(g.GetComponent<RotateLife>(), "flashing") ? " (flashing)" : "")).ToArray();
@@ -44,10 +45,15 @@ static class Report
                 + Ability("Teleport", Abilities.teleportActive, Abilities.teleCorrupted, Abilities.burrow_current)
                 + (Abilities.abilityINUSE ? "; in use" : "") + (GameTime.enemiesHalted() ? "; enemies halted" : ""));
             if (mainCamLaser.cammy.GetComponent<GrayscaleEffect>().enabled) lines.Add("the screen is grey");
+            if (corruptedDiscSelector.CDS.gameObject.activeInHierarchy) lines.Add("corrupted disc: " + corruptedDiscSelector.CDS.sr.sprite.name);
             if (mainCamLaser.spartical.activeSelf) lines.Add("vision particles fly");
             var lit = gameBoardManager.GBM.tiles.Where(t => t.GetComponent<MeshRenderer>().enabled).Select(t =>
                 t.GetComponent<touch>().cicadaonme + " " + TileColour(t.GetComponent<MeshRenderer>().material.color));
             lines.Add("tiles lit: " + string.Join(", ", lit));
+            int crosses = Engine.objects.Count(g => g.activeInHierarchy && g.GetComponent<tutCross>() != null);
+            if (crosses > 0) lines.Add("X marks on the board: " + crosses);
+            Transform arrow = ArrowControl._arrowControl.transform;
+            if (arrow.localScale.x > 0) lines.Add("arrow over " + (arrow.position.x < -2 ? "Vision" : arrow.position.x < 1 ? "Quake" : "Teleport"));
             if (Program.Find("HitFlash").GetComponent<SpriteRenderer>().enabled) lines.Add("the hit flash shows");
             int corpses = Engine.objects.Count(g => g.GetComponent<FractureEnabled>() is FractureEnabled f && f.getBoard());
             AudioSource music = GameObject.FindWithTag("musicControl")?.GetComponent<AudioSource>();
@@ -66,7 +72,7 @@ static class Report
         lines.Add("panels shown: " + string.Join(", ", Levels.Panels.Where(p => p != null && p.activeInHierarchy).Select(p => p.name)));
         var shown = Engine.objects.Where(g => g.activeInHierarchy).ToList();
         lines.Add("buttons: " + string.Join(", ", shown.Where(g => g.GetComponent<Button>() != null)
-            .Select(g => g.name + (g.GetComponent<Button>().interactable ? "" : " (locked)"))));
+            .Select(g => g.name + (g.GetComponent<Button>().interactable && g.GetComponent<Button>().enabled ? "" : " (locked)"))));
         lines.Add("controls: " + string.Join(", ", shown.Select(g =>
             g.GetComponent<Toggle>() is Toggle t ? g.name + " " + (t.isOn ? "on" : "off")
             : g.GetComponent<Slider>() is Slider s ? g.name + " " + s.value

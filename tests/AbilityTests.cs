@@ -86,7 +86,7 @@ public class AbilityTests
         shown = game.Send("tap Tile" + Session.Target(shown) + "\nwait 0.9");
         Assert.Contains("Vision cooling down 1 (button down); Quake cooling down 1 (button down); Teleport cooling down 1 (button down)", shown);
         shown = game.Send("tap Tile" + Session.Target(shown) + "\nwait 0.9");
-        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(shown, "sound FX0 ability ready").Count);
+        Assert.Contains("sound FX0 ability ready", shown);
         Assert.Contains("abilities: Vision ready; Quake ready; Teleport ready", game.Send("wait 1"));
         Assert.Contains("Quake cooling down 55 (button down)", game.Send("tap Quake\nwait 2"));
     }

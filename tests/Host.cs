@@ -86,7 +86,8 @@ sealed class Session : IDisposable
         return output.ToString();
     }
 
-    /// <summary>The nearest tile to the cicada where an enemy of the weapon's colour (or another) stands, from a `show`.</summary>
+    /// <summary>The nearest tile to the cicada where an enemy of the weapon's colour (or another) stands, from a `show`;
+    /// an enemy behind a shield counts with the shield's colour.</summary>
     public static int Target(string shown, bool matching = true)
     {
         string weapon = Host.Line(shown, "weapon").Split(' ')[1];
@@ -101,7 +102,7 @@ sealed class Session : IDisposable
         foreach (string e in Host.Line(shown, "enemies").Split(':')[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
         {
             string[] parts = e.Trim().Split(' ');
-            if (parts.Length == 2) yield return (int.Parse(parts[0]), parts[1]);
+            if (parts.Length < 3 || parts[2] != "down") yield return (int.Parse(parts[0]), parts.Length == 4 ? parts[3] : parts[1]);
         }
     }
 

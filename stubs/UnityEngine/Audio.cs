@@ -6,6 +6,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         bool mutedSource;
+        double playedAt = -1;
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float pitch { get; set; } = 1f;
@@ -18,6 +19,9 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
+            // a source played again in the same frame restarts: it is heard once
+            if (playedAt == Time.realtime) return;
+            playedAt = Time.realtime;
             if (!mute) Engine.Report("sound " + name + (clip != null ? " (" + clip.name + ")" : "") + (loop ? " looping" : ""));
         }
         public void Stop()
