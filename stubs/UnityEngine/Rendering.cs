@@ -73,8 +73,10 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
+        Vector3[] meshVertices = new Vector3[0], meshNormals = new Vector3[0];
+        // as in Unity, the arrays are copied in and out
+        public Vector3[] vertices { get => (Vector3[])meshVertices.Clone(); set => meshVertices = (Vector3[])value.Clone(); }
+        public Vector3[] normals { get => (Vector3[])meshNormals.Clone(); set => meshNormals = (Vector3[])value.Clone(); }
     }
     public class MeshFilter : Component
     {
