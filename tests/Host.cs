@@ -15,7 +15,7 @@ static class Host
         return dir;
     }
 
-    public static string Play(string script, string data = null, int seed = 1, string args = "")
+    public static Process Start(string data, int seed, string args = "")
     {
         var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Biolith.dll") + args)
         {
@@ -23,9 +23,14 @@ static class Host
             RedirectStandardOutput = true,
             UseShellExecute = false,
         };
-        start.Environment["BIOLITH_DATA"] = data ?? NewDataFolder();
+        start.Environment["BIOLITH_DATA"] = data;
         start.Environment["BIOLITH_SEED"] = seed.ToString();
-        using var p = Process.Start(start);
+        return Process.Start(start);
+    }
+
+    public static string Play(string script, string data = null, int seed = 1, string args = "")
+    {
+        using var p = Start(data ?? NewDataFolder(), seed, args);
         p.StandardInput.Write(script.Replace("\r", "") + "\nquit\n");
         p.StandardInput.Close();
         string output = p.StandardOutput.ReadToEnd();
@@ -59,15 +64,7 @@ sealed class Session : IDisposable
     public Session(string data = null, int seed = 1)
     {
         Data = data ?? Host.NewDataFolder();
-        var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Biolith.dll"))
-        {
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-            UseShellExecute = false,
-        };
-        start.Environment["BIOLITH_DATA"] = Data;
-        start.Environment["BIOLITH_SEED"] = seed.ToString();
-        process = Process.Start(start);
+        process = Host.Start(Data, seed);
         Send("");
     }
 
