@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 static class Levels
@@ -22,6 +23,8 @@ static class Levels
 
     /// <summary>The panels whose showing and hiding a player notices.</summary>
     public static readonly HashSet<GameObject> Panels = new HashSet<GameObject>();
+    /// <summary>What a panel calls each time it is shown.</summary>
+    public static readonly Dictionary<GameObject, UnityAction> WhenShown = new Dictionary<GameObject, UnityAction>();
 
     // The board: tile n lies in grid row (n-1)/8+1 and column (n-1)%8+1; +1 is towards -Z, +8 towards +X;
     // the cicada starts at (0.6, 0.6) on tile 29.
@@ -34,6 +37,7 @@ static class Levels
     public static void Build(int level)
     {
         Panels.Clear();
+        WhenShown.Clear();
         if (level == 0) Menu();
         else if (level == 1) Board();
         else Completion(level);
@@ -67,6 +71,12 @@ static class Levels
     }
     static Image Img(string name, Transform parent, bool active = true) => Add<Image>(Obj(name, parent, active: active));
     static Button Btn(string name, Transform parent, bool active = true) => Add<Button>(Obj(name, parent, active: active));
+    // A button's onClick list, in the order that a press calls it.
+    static Button Press(Button button, params UnityAction[] calls)
+    {
+        foreach (UnityAction call in calls) button.onClick.AddListener(call);
+        return button;
+    }
     static Material Mat(string name) => new Material { name = name };
     static Sprite[] Sprites(string name, int n) => Enumerable.Range(0, n).Select(i => new Sprite { name = name + " " + i }).ToArray();
     static ParticleSystem Particles(string name, Transform parent) => Add<ParticleSystem>(Obj(name, parent));
@@ -93,8 +103,8 @@ static class Levels
         manager.audioDictionary = SoundNames.Select((s, i) => Add<AudioSource>(Obj("FX" + i + " " + s, fx.transform))).ToArray();
         manager.mainMusic = source;
         manager.soundfx = new AudioMixer { name = "fx" };
-        foreach (string tag in new[] { "ClickSound", "NormalModeSound", "ExpertModeSound" })
-            Add<AudioSource>(Obj(tag, fx.transform, tag));
+        var sounds = new[] { "ClickSound", "NormalModeSound", "ExpertModeSound" }.Select(tag => Add<AudioSource>(Obj(tag, fx.transform, tag))).ToArray();
+        UnityAction click = sounds[0].Play, normalSound = sounds[1].Play, expertSound = sounds[2].Play;
 
         Add<MelvotroInternal>(Obj("Internal"));
         Add<preLoadMainGame>(Obj("Preloader"));
@@ -102,15 +112,15 @@ static class Levels
         var menu = Obj("Menu");
         var misc = Add<miscButtonFunc>(menu);
         var main = Add<mainmenuRef>(menu);
-        Btn("NewGame", menu.transform);
-        main.continueGame = Btn("Continue", menu.transform, false).gameObject;
+        Press(Btn("NewGame", menu.transform), normalSound, misc.loadingScreenNewGame);
+        main.continueGame = Press(Btn("Continue", menu.transform, false), normalSound, misc.loadingScreenContinue).gameObject;
         main.normalWaveContinue = Label("ContinueWave", main.continueGame.transform);
-        main.continueExpert = Btn("ContinueExpert", menu.transform, false).gameObject;
+        main.continueExpert = Press(Btn("ContinueExpert", menu.transform, false), expertSound, misc.loadingScreenContinueExpert).gameObject;
         main.expertWaveContinue = Label("ContinueExpertWave", main.continueExpert.transform);
-        var expert = Btn("Expert", menu.transform);
+        var expert = Press(Btn("Expert", menu.transform), expertSound, misc.newHCGame);
         expert.interactable = false;
         main.harcoreMode = expert.gameObject;
-        Btn("Quit", menu.transform);
+        Press(Btn("Quit", menu.transform), click, manager.quitApp, misc.quitApp);
 
         var loading = Panel("LoadingScreen", menu.transform);
         var pictures = Sprites("loading picture", 5);
@@ -127,27 +137,30 @@ static class Levels
         misc.fade = fade;
         misc.tutorialQuestion = Panel("TutorialQuestion", menu.transform);
         Label("TutorialText", misc.tutorialQuestion.transform, "Would you like to play the tutorial?");
-        Btn("TutorialYes", misc.tutorialQuestion.transform);
-        Btn("TutorialNo", misc.tutorialQuestion.transform);
+        Press(Btn("TutorialYes", misc.tutorialQuestion.transform), normalSound, misc.TutorialModeOn);
+        Press(Btn("TutorialNo", misc.tutorialQuestion.transform), normalSound, misc.loadingScreenNewGame);
 
         var options = Obj("Options", menu.transform);
         foreach (string kind in new[] { "Music", "SoundFX", "Vibrate" })
         {
             var on = Obj(kind + "ToggleOn", options.transform);
-            Add<Toggle>(on);
-            Add<options>(on).otherTog = Add<Toggle>(Obj(kind + "ToggleOff", options.transform));
+            var toggle = Add<Toggle>(on);
+            var handler = Add<options>(on);
+            handler.otherTog = Add<Toggle>(Obj(kind + "ToggleOff", options.transform));
+            UnityAction change = kind == "Music" ? (UnityAction)handler.music : kind == "SoundFX" ? handler.fx : handler.vibrate;
+            toggle.onValueChanged.AddListener(_ => change());
         }
         foreach (string tag in new[] { "sldMusic", "sldFXSlider", "sldVibrate" })
         {
             var slider = Obj(tag, options.transform, tag);
             Add<Slider>(slider).value = 1f;
-            Add<snapthis>(slider);
+            var snap = Add<snapthis>(slider);
+            slider.GetComponent<Slider>().onValueChanged.AddListener(_ => snap.snapit());
         }
         var back = Obj("OptionsBack", options.transform);
-        Add<Button>(back);
-        Add<options>(back);
+        Press(Add<Button>(back), click, Add<options>(back).optionsBack);
 
-        var upgrades = Obj("Upgrades", menu.transform);
+        var upgrades = Panel("UpgradesScreen", menu.transform);
         misc.currentText = Label("Points", upgrades.transform);
         var rows = new List<(GameObject plus, Button minus, Text cost, Text now, Text next)>();
         foreach (var (row, type) in new[] { ("Speed", 1), ("Luck", 2), ("Cooldown", 3) })
@@ -157,9 +170,11 @@ static class Levels
             minus.interactable = false;
             var down = Add<SkillMinus>(minus.gameObject);
             down.type = type; down.segs = segs; down.minus = minus;
+            Press(minus, down.reduction, misc.updateCosts, misc.updateTechDesk);
             var plus = Btn(row + "Plus", upgrades.transform);
             var up = Add<SkillMinus>(plus.gameObject);
             up.type = type; up.segs = segs; up.minus = minus;
+            Press(plus, up.increase, misc.updateCosts, misc.updateTechDesk);
             rows.Add((plus.gameObject, minus, Label(row + "Cost", upgrades.transform), Label(row + "Now", upgrades.transform), Label(row + "Next", upgrades.transform)));
         }
         (misc.SpeedPlus, _, misc.Scost, misc.speedNow, misc.speedNext) = rows[0];
@@ -170,19 +185,22 @@ static class Levels
         misc.Ccost.enabled = false;
         misc.Cooldown = Img("CooldownIcon", upgrades.transform);
         misc.Cooldown.color = new Color(0.5f, 0.5f, 0.5f);
-        main.resetTalents = Btn("ResetTalents", upgrades.transform);
-        Btn("UpgradesBack", upgrades.transform);
+        main.resetTalents = Press(Btn("ResetTalents", upgrades.transform), click, misc.ResetTalentPoints, misc.updateCosts, misc.updateTechDesk);
+        Press(Btn("UpgradesBack", upgrades.transform), click, misc.SaveTalentsToDisk, () => upgrades.SetActive(false));
+        Press(Btn("Upgrades", menu.transform), click, () => upgrades.SetActive(true), misc.setTemp, misc.updateCosts, misc.refreshIndication, misc.unfade, misc.updateTechDesk);
 
         var scores = Obj("HighScores", menu.transform);
         var populate = Add<populateHiScore>(scores);
         foreach (string field in new[] { "one", "two", "three", "four" }) Set(populate, field, Label("Score" + field, scores.transform));
-        main.highScore = Btn("HighScoreButton", scores.transform, false);
+        main.highScore = Press(Btn("HighScoreButton", scores.transform, false), click, populate.populate);
 
         var debug = Obj("Debug", menu.transform);
         var debugger = Add<debugger>(debug);
         debugger.waveNo = Add<InputField>(Obj("WaveField", debug.transform));
         debugger.loadingScreen = loading;
-        foreach (string name in new[] { "GoToWave", "UnlockAll", "DeleteAll" }) Btn(name, debug.transform);
+        Press(Btn("GoToWave", debug.transform), debugger.goToWave);
+        Press(Btn("UnlockAll", debug.transform), debugger.UnlockAll);
+        Press(Btn("DeleteAll", debug.transform), debugger.DeleteAll);
     }
 
     // Level 1: the board.
@@ -333,12 +351,15 @@ static class Levels
         gt.EndRings = Gates("EndRings", 34);
 
         var pause = Panel("PauseMenu", canvas.transform);
-        Add<miscButtonFunc>(pause);
-        foreach (string name in new[] { "Resume", "SaveQuit", "ExitMenu", "Restart" }) Btn(name, pause.transform);
+        var pauseMisc = Add<miscButtonFunc>(pause);
+        Press(Btn("Resume", pause.transform), pauseMisc.exitIngameOptions);
+        Press(Btn("SaveQuit", pause.transform), pauseMisc.SaveAndQuit);
+        Press(Btn("ExitMenu", pause.transform), pauseMisc.sure, pauseMisc.ExitToMainQuit);
+        Press(Btn("Restart", pause.transform), pauseMisc.Restart);
         gt.optionsmenu = gt.optionsScreen = pause;
 
         gt.UIwaveComplete = Results("WaveComplete", canvas.transform, out var waveMisc);
-        Btn("Continue", gt.UIwaveComplete.transform);
+        Press(Btn("Continue", gt.UIwaveComplete.transform), waveMisc.newGame);
         waveMisc.AbilityVis = Label("VisionWave", gt.UIwaveComplete.transform);
         waveMisc.AbilityShock = Label("QuakeWave", gt.UIwaveComplete.transform);
         waveMisc.AbilityTele = Label("TeleportWave", gt.UIwaveComplete.transform);
@@ -349,21 +370,20 @@ static class Levels
         (waveMisc.SkillSpin1, waveMisc.SkillSpin2, waveMisc.ISpin1, waveMisc.ISpin2) = (Spin("SkillSpin1"), Spin("SkillSpin2"), Spin("InfoSpin1"), Spin("InfoSpin2"));
 
         gt.gameOver = Results("GameOver", canvas.transform, out var overMisc);
-        overMisc.currentTextGameOver = Label("GameOverPoints", gt.gameOver.transform);
-        foreach (string name in new[] { "Restart", "ExitMenu" }) Btn(name, gt.gameOver.transform);
+        overMisc.currentTextGameOver = Label("GameOverTalentPoints", gt.gameOver.transform);
+        WhenShown[gt.gameOver] = overMisc.GameOverFetchPoints;
+        Press(Btn("Restart", gt.gameOver.transform), overMisc.Restart);
+        Press(Btn("ExitMenu", gt.gameOver.transform), overMisc.sure, overMisc.ExitToMainQuit);
         gt.gameOverHC = Enumerable.Range(1, 5).Select(i => Obj("NormalOnly" + i, gt.gameOver.transform)).ToArray();
         status.endGameNum = Label("GameOverWave", gt.gameOver.transform);
 
         gt.tutGameOver = Panel("TutorialGameOver", canvas.transform);
-        Add<miscButtonFunc>(gt.tutGameOver);
-        Btn("Retry", gt.tutGameOver.transform);
+        Press(Btn("Retry", gt.tutGameOver.transform), Add<miscButtonFunc>(gt.tutGameOver).Retry);
         gt.tutorialComplete = Panel("TutorialComplete", canvas.transform);
-        Add<miscButtonFunc>(gt.tutorialComplete);
-        Btn("TutorialContinue", gt.tutorialComplete.transform);
+        Press(Btn("TutorialContinue", gt.tutorialComplete.transform), Add<miscButtonFunc>(gt.tutorialComplete).newGame);
 
         gt.endgameExpertScreen = Panel("ExpertWaveComplete", canvas.transform);
-        Add<miscButtonFunc>(gt.endgameExpertScreen);
-        Btn("ExpertContinue", gt.endgameExpertScreen.transform);
+        Press(Btn("ExpertContinue", gt.endgameExpertScreen.transform), Add<miscButtonFunc>(gt.endgameExpertScreen).newGame);
         status.expertEndGameNum = Label("ExpertWave", gt.endgameExpertScreen.transform);
         Add<ExpertControl>(Obj("ExpertControl")); // chooses the corruption that the bonus screen then shows
         var bonuses = Obj("Bonuses");
@@ -388,7 +408,7 @@ static class Levels
         growth.icontinue = Img("PopupContinueImage", popup.transform);
         growth.itop = Img("PopupTop", popup.transform);
         growth.icontinue.fillAmount = growth.itop.fillAmount = 0f;
-        growth.bcontinue = Btn("PopupContinue", popup.transform);
+        growth.bcontinue = Press(Btn("PopupContinue", popup.transform), growth.Shrink);
         growth.gr = raycaster;
         growth.defaultPopup = new Sprite { name = "popup" };
         growth.squarePopup = new Sprite { name = "square popup" };
@@ -497,8 +517,9 @@ static class Levels
         var fade = Obj("Fade", done.transform);
         Add<Image>(fade);
         Set(Add<FadeCode>(fade), "pics", Sprites("wave picture", 6));
-        Add<miscButtonFunc>(done).fade = fade;
-        Btn(level == 2 ? "FinishedNormal" : "FinishedExpert", done.transform);
+        var misc = Add<miscButtonFunc>(done);
+        misc.fade = fade;
+        Press(Btn(level == 2 ? "FinishedNormal" : "FinishedExpert", done.transform), level == 2 ? (UnityAction)misc.FinishedNormalQuit : misc.FinishedExpertQuit);
     }
 }
 

@@ -4,13 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
 static class Program
 {
-    const string Help = "commands: tap NAME | click NAME METHOD [ARG] | set NAME VALUE | wait SECONDS | focus on|off | show | quit";
+    const string Help = "commands: tap NAME | click NAME | set NAME VALUE | wait SECONDS | focus on|off | show | quit";
     static bool building;
 
     static int Main(string[] args)
@@ -25,7 +24,11 @@ static class Program
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.BuildLevel = level => { building = true; try { Levels.Build(level); } finally { building = false; } };
-        Engine.Shown = (g, shown) => { if (!building && Levels.Panels.Contains(g)) Console.WriteLine((shown ? "shown " : "hidden ") + g.name); };
+        Engine.Shown = (g, shown) =>
+        {
+            if (!building && Levels.Panels.Contains(g)) Console.WriteLine((shown ? "shown " : "hidden ") + g.name);
+            if (shown && Levels.WhenShown.TryGetValue(g, out var call)) call();
+        };
         Console.WriteLine("Biolith – " + Help);
         Engine.LoadLevel(0);
         Engine.Frame();
@@ -54,8 +57,8 @@ static class Program
                 Input.Tap(target.transform.position.x, target.transform.position.z);
                 Engine.Frame();
                 return true;
-            case "click" when w.Length >= 3:
-                return Click(w[1], w[2], w.Length > 3 ? w[3] : null);
+            case "click" when w.Length == 2:
+                return Click(w[1]);
             case "set" when w.Length == 3:
                 return SetValue(w[1], w[2]);
             case "wait" when w.Length == 2:
@@ -81,35 +84,34 @@ static class Program
     public static GameObject Find(string name) =>
         Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
-    // A UI button, toggle or slider calls METHOD of the component that has it (on itself or a parent), as onClick does.
-    static bool Click(string name, string method, string arg)
+    // A finger on the UI control NAME: a button runs its onClick list, a toggle turns over and runs its change calls.
+    static bool Click(string name)
     {
         GameObject g = Find(name);
         if (g == null) return Say(name + " is not shown");
         Selectable control = g.GetComponent<Selectable>();
-        if (control != null && (!control.interactable || !control.enabled)) return Say(name + " cannot be pressed now");
-        for (Transform t = g.transform; t != null; t = t.parent)
-            foreach (MonoBehaviour c in t.gameObject.GetComponentsInChildren<MonoBehaviour>().Where(c => c.gameObject == t.gameObject))
-            {
-                MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
-                    .FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == (arg == null ? 0 : 1));
-                if (m == null) continue;
-                object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-                m.Invoke(m.IsStatic ? null : c, args);
-                if (!Engine.QuitRequested) Engine.Frame();
-                return true;
-            }
-        return Say(name + " has no " + method);
+        if (!(control is Button || control is Toggle)) return Say(name + " cannot be pressed");
+        if (!control.interactable || !control.enabled) return Say(name + " cannot be pressed now");
+        return Run(name, () => { if (control is Toggle toggle) toggle.isOn = !toggle.isOn; else ((Button)control).onClick.Invoke(); });
     }
 
     static bool SetValue(string name, string value)
     {
         GameObject g = Find(name);
         if (g == null) return Say(name + " is not shown");
-        if (g.GetComponent<Toggle>() is Toggle toggle) toggle.isOn = bool.Parse(value);
-        else if (g.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
-        else if (g.GetComponent<InputField>() is InputField field) field.text = value;
-        else return Say(name + " takes no value");
+        if (g.GetComponent<Toggle>() is Toggle toggle) return Run(name, () => toggle.isOn = bool.Parse(value));
+        if (g.GetComponent<Slider>() is Slider slider) return Run(name, () => slider.value = float.Parse(value, CultureInfo.InvariantCulture));
+        if (g.GetComponent<InputField>() is InputField field) return Run(name, () => field.text = value);
+        return Say(name + " takes no value");
+    }
+
+    // The calls a control makes; what they throw is reported as Unity logs it, and the game goes on.
+    static bool Run(string name, Action calls)
+    {
+        try { calls(); }
+        catch (FormatException) { throw; }
+        catch (Exception e) { Console.WriteLine("exception in " + name + ": " + e); }
+        if (!Engine.QuitRequested) Engine.Frame();
         return true;
     }
 }

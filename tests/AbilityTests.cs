@@ -12,7 +12,7 @@ public class AbilityTests
         Saves.Unlocks(data, true, true, true, false);
         if (cooldown > 0) Saves.Game(data, 1, cooldown: cooldown);
         var game = new Session(data);
-        game.Send(cooldown > 0 ? "click Continue loadingScreenContinue\nwait 5" : "click NewGame loadingScreenNewGame\nclick TutorialNo loadingScreenNewGame\nwait 5");
+        game.Send(cooldown > 0 ? "click Continue\nwait 5" : "click NewGame\nclick TutorialNo\nwait 5");
         return game;
     }
 

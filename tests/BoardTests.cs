@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>The board's jobs (J10–J19), played through the host.</summary>
 public class BoardTests
 {
-    static string Continue(Session game) => game.Send("click Continue loadingScreenContinue\nwait 5");
+    static string Continue(Session game) => game.Send("click Continue\nwait 5");
 
     [Fact]
     public void BoardStartsWithTheHudAndEachBandsPicture()
@@ -17,7 +17,7 @@ public class BoardTests
         Assert.True(Host.Number(shows[2], "hourglass", "hourglass 0.") < Host.Number(shows[1], "hourglass", "hourglass 0."));
         Assert.Contains("camera size 6.43", Host.Play(Host.NewGame + "show", args: " --screen 1024x768"));
 
-        string band = Host.Play("set WaveField 20\nclick GoToWave goToWave\nwait 5\nshow\nwait 5\nshow");
+        string band = Host.Play("set WaveField 20\nclick GoToWave\nwait 5\nshow\nwait 5\nshow");
         shows = band.Split("> show");
         Assert.Contains("level 1 (time stopped)", shows[1]);
         Assert.Contains("FadeImage: [wave picture 2]", shows[1]);
@@ -86,11 +86,14 @@ public class BoardTests
         Assert.StartsWith("wave 1  lives 1", Host.Line(shown, "wave"));
         Assert.DoesNotContain(Session.Standing(shown), e => Session.Distance(e.tile, 29) == 1);
 
-        string over = Host.Play(Host.NewGame + "wait 50\nshow");
+        string points = Host.NewDataFolder();
+        Saves.Talents(points, 3);
+        string over = Host.Play(Host.NewGame + "wait 50\nshow", points);
         Assert.Contains("sound FX8 death music", over);
         Assert.Contains("level 1 (time stopped)", over);
         Assert.Contains("GameOver", Host.Line(over, "panels"));
-        Assert.Contains("GameOverPoints: 0", over);
+        Assert.Contains("GameOverPoints: 3 | GameOverXPCircle", over);
+        Assert.Contains("GameOverTalentPoints: 3", over);
     }
 
     [Fact]
@@ -150,7 +153,7 @@ public class BoardTests
             string filled = done + game.Send("wait 2");
             Assert.Contains("sound FX7 level up", filled);
             Assert.Contains("WaveCompleteXPGreenCircle: fill 0.15", filled);
-            Assert.StartsWith("wave 2  lives 0  score 56  remaining 28", Host.Line(game.Send("click Continue newGame\nwait 1"), "wave"));
+            Assert.StartsWith("wave 2  lives 0  score 56  remaining 28", Host.Line(game.Send("click Continue\nwait 1"), "wave"));
         }
         {
             string data = Host.NewDataFolder();
@@ -159,7 +162,7 @@ public class BoardTests
             string done = Play.ClearWave(game, Continue(game));
             Assert.Contains("tutorial 1", Host.Line(done, "wave"));
             Assert.Contains("VisionSpin1", string.Join(",", Host.Line(done, "texts")));
-            Assert.Contains("Vision ready", Host.Line(game.Send("click Continue newGame\nwait 1"), "abilities"));
+            Assert.Contains("Vision ready", Host.Line(game.Send("click Continue\nwait 1"), "abilities"));
         }
         {
             string data = Host.NewDataFolder();
@@ -175,7 +178,7 @@ public class BoardTests
     public void EnoughXPRaisesTheCicadaLevel()
     {
         using var game = new Session();
-        string shown = game.Send("set WaveField 40\nclick GoToWave goToWave\nwait 11");
+        string shown = game.Send("set WaveField 40\nclick GoToWave\nwait 11");
         shown = game.Send("tap Tile" + Session.Target(shown) + "\nwait 1");
         Assert.Contains("talent points 2  cicada level 1  XP 10534/140", shown);
         shown = game.Send("tap Tile" + Session.Target(shown) + "\nwait 1");
@@ -191,7 +194,7 @@ public class BoardTests
         string paused = game.Send("tap Cog");
         Assert.Contains("level 1 (time stopped)", paused);
         Assert.Contains("mixer music lowpassFX = 271", paused);
-        string resumed = game.Send("click Resume exitIngameOptions");
+        string resumed = game.Send("click Resume");
         Assert.DoesNotContain("time stopped", resumed);
         Assert.DoesNotContain("PauseMenu", Host.Line(resumed, "panels"));
         Assert.Contains("PauseMenu", Host.Line(game.Send("focus off\nfocus on"), "panels"));
@@ -205,14 +208,14 @@ public class BoardTests
             Saves.Game(data, 4, lives: 1, score: 20, cooldown: 3);
             using var game = new Session(data);
             Continue(game);
-            string menu = game.Send("tap Cog\nclick SaveQuit SaveAndQuit\nwait 1");
+            string menu = game.Send("tap Cog\nclick SaveQuit\nwait 1");
             Assert.Contains("ContinueWave: WAVE 4", menu);
             Assert.StartsWith("wave 4  lives 1  score 20", Host.Line(Continue(game), "wave"));
-            string exit = game.Send("tap Cog\nclick ExitMenu ExitToMainQuit\nwait 1");
+            string exit = game.Send("tap Cog\nclick ExitMenu\nwait 1");
             Assert.DoesNotContain("Continue", Host.Line(exit, "buttons"));
             Assert.True(File.Exists(Path.Combine(game.Data, "cache", "Talents.dat")));
         }
-        string restart = Host.Play(Host.NewGame + "tap Tile30\nwait 5\ntap Cog\nclick Restart Restart\nwait 1\nshow");
+        string restart = Host.Play(Host.NewGame + "tap Tile30\nwait 5\ntap Cog\nclick Restart\nwait 1\nshow");
         Assert.Equal("cicada tile 29 facing 0", Host.Line(restart, "cicada"));
         Assert.StartsWith("wave 1  lives 0  score 0  remaining 28", Host.Line(restart, "wave"));
 
@@ -221,7 +224,7 @@ public class BoardTests
             Saves.Game(data, 50, lives: 30);
             using var game = new Session(data);
             Play.ClearWave(game, Continue(game));
-            string menu = game.Send("wait 1\nclick FinishedNormal FinishedNormalQuit\nwait 2");
+            string menu = game.Send("wait 1\nclick FinishedNormal\nwait 2");
             Assert.Contains("level 0 loaded", menu);
             Assert.Contains("Expert,", Host.Line(menu, "buttons"));
         }

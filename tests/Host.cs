@@ -40,7 +40,7 @@ static class Host
     }
 
     /// <summary>The commands that start a new game from a fresh menu, the tutorial declined.</summary>
-    public const string NewGame = "click NewGame loadingScreenNewGame\nclick TutorialNo loadingScreenNewGame\nwait 5\n";
+    public const string NewGame = "click NewGame\nclick TutorialNo\nwait 5\n";
 
     /// <summary>The last `show` report's line that starts with the given words.</summary>
     public static int Number(string output, string start, string after) =>

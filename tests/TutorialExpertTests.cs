@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>The tutorial (J24) and Expert mode (J25), played through the host, and the rules they rest on.</summary>
 public class TutorialExpertTests
 {
-    const string Begin = "click NewGame loadingScreenNewGame\nclick TutorialYes TutorialModeOn\nwait 5";
+    const string Begin = "click NewGame\nclick TutorialYes\nwait 5";
 
     static string Popup(string shown) => Host.Line(shown, "texts").Split("PopupText: ").Last();
 
@@ -20,7 +20,7 @@ public class TutorialExpertTests
         Assert.StartsWith("wave 0  lives 0  score 0  remaining 9  missed 0  tutorial 0", Host.Line(shown, "wave"));
         Assert.Contains("blue", Host.Line(shown, "weapon"));
         Assert.DoesNotContain("laser", game.Send("tap Tile21"));
-        shown = game.Send("click PopupContinue Shrink\nwait 2");
+        shown = game.Send("click PopupContinue\nwait 2");
         Assert.StartsWith("The colour of the orbs represent", Popup(shown));
         Assert.Contains("X marks on the board: 1", game.Send("tap Tile8\nwait 0.5"));
         shown = game.Send("wait 1\ntap Tile21\nwait 2");
@@ -33,12 +33,12 @@ public class TutorialExpertTests
         shown = game.Send("tap Tile37\nwait 4");
         Assert.StartsWith("Your number of Lives", Popup(shown));
         Assert.StartsWith("wave 0  lives 1", Host.Line(shown, "wave"));
-        shown = game.Send("click PopupContinue Shrink\nwait 3");
+        shown = game.Send("click PopupContinue\nwait 3");
         Assert.Contains("sound FX3 hit", shown);
         Assert.StartsWith("The Hour Glass will show", Popup(shown));
-        shown = Play.ClearWave(game, game.Send("click PopupContinue Shrink\nwait 2"));
+        shown = Play.ClearWave(game, game.Send("click PopupContinue\nwait 2"));
         Assert.Contains("TutorialComplete", Host.Line(shown, "panels"));
-        shown = game.Send("click TutorialContinue newGame\nwait 2");
+        shown = game.Send("click TutorialContinue\nwait 2");
         Assert.StartsWith("wave 1  lives 0  score 0  remaining 28", Host.Line(shown, "wave"));
         Assert.DoesNotContain("tutorial", Host.Line(shown, "wave"));
     }
@@ -47,10 +47,10 @@ public class TutorialExpertTests
     public void FailedTutorialRetriesFromItsSavedStart()
     {
         using var game = new Session();
-        game.Send(Begin + "\nclick PopupContinue Shrink\nwait 2\ntap Tile21\nwait 2\ntap Tile37\nwait 2\ntap Tile37\nwait 4\nclick PopupContinue Shrink\nwait 3\nclick PopupContinue Shrink\nwait 2");
+        game.Send(Begin + "\nclick PopupContinue\nwait 2\ntap Tile21\nwait 2\ntap Tile37\nwait 2\ntap Tile37\nwait 4\nclick PopupContinue\nwait 3\nclick PopupContinue\nwait 2");
         string over = game.Send("wait 60");
         Assert.Contains("TutorialGameOver", Host.Line(over, "panels"));
-        string again = game.Send("click Retry Retry\nwait 2");
+        string again = game.Send("click Retry\nwait 2");
         Assert.StartsWith("wave 0  lives 0  score 0  remaining 9  missed 0  tutorial 0", Host.Line(again, "wave"));
         Assert.StartsWith("This is you. A lonely cicada.", Popup(again));
         Assert.DoesNotContain("time stopped", again);
@@ -66,8 +66,8 @@ public class TutorialExpertTests
             Saves.Unlocks(data, wave > 9, wave > 19, false, false);
             Saves.Game(data, wave, lives: 10);
             using var game = new Session(data);
-            Play.ClearWave(game, game.Send("click Continue loadingScreenContinue\nwait 10"));
-            string shown = game.Send("wait 1\nclick Continue newGame\nwait 2");
+            Play.ClearWave(game, game.Send("click Continue\nwait 10"));
+            string shown = game.Send("wait 1\nclick Continue\nwait 2");
             Assert.StartsWith(text, Popup(shown).Replace(" / ", "\n"));
             Assert.Contains("arrow over " + ability, shown);
             shown = game.Send("tap " + ability + "\nwait 2");
@@ -77,7 +77,7 @@ public class TutorialExpertTests
                 shown = Play.ClearWave(game, game.Send("tap Tile27\nwait 4"));
             shown = game.Send("wait 6");
             Assert.Contains("TutorialComplete", Host.Line(shown, "panels"));
-            shown = game.Send("click TutorialContinue newGame\nwait 7");
+            shown = game.Send("click TutorialContinue\nwait 7");
             Assert.StartsWith($"wave {wave + 1}  lives ", Host.Line(shown, "wave"));
             Assert.Contains(ability + " ready", Host.Line(shown, "abilities"));
         }
@@ -89,7 +89,7 @@ public class TutorialExpertTests
         Saves.Unlocks(data, true, true, true, true);
         Saves.Game(data, 1, lives: 20, expert: true);
         var game = new Session(data, seed);
-        string shown = game.Send("click ContinueExpert loadingScreenContinueExpert\nwait 5");
+        string shown = game.Send("click ContinueExpert\nwait 5");
         Assert.Contains(corrupted + " corrupted (button down)", Host.Line(shown, "abilities"));
         Assert.Equal("corrupted disc: " + disc, Host.Line(shown, "corrupted disc"));
         return (game, shown);
@@ -125,7 +125,7 @@ public class TutorialExpertTests
             Assert.Matches(@"bTime: 00:0\d:\d\d", Host.Line(shown, "texts"));
             string later = game.Send("wait 3");
             Assert.True(later.Contains("bNoMiss: +"), later);
-            shown = game.Send("click ExpertContinue newGame\nwait 1");
+            shown = game.Send("click ExpertContinue\nwait 1");
             Assert.StartsWith("wave 2 ", Host.Line(shown, "wave"));
             Assert.DoesNotContain("Quake corrupted", Host.Line(shown, "abilities"));
         }
