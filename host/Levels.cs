@@ -153,9 +153,10 @@ static class Levels
         foreach (string tag in new[] { "sldMusic", "sldFXSlider", "sldVibrate" })
         {
             var slider = Obj(tag, options.transform, tag);
-            Add<Slider>(slider).value = 1f;
+            var bar = Add<Slider>(slider);
+            bar.value = 1f;
             var snap = Add<snapthis>(slider);
-            slider.GetComponent<Slider>().onValueChanged.AddListener(_ => snap.snapit());
+            bar.onValueChanged.AddListener(_ => snap.snapit());
         }
         var back = Obj("OptionsBack", options.transform);
         Press(Add<Button>(back), click, Add<options>(back).optionsBack);

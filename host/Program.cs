@@ -99,8 +99,8 @@ static class Program
     {
         GameObject g = Find(name);
         if (g == null) return Say(name + " is not shown");
-        if (g.GetComponent<Toggle>() is Toggle toggle) return Run(name, () => toggle.isOn = bool.Parse(value));
-        if (g.GetComponent<Slider>() is Slider slider) return Run(name, () => slider.value = float.Parse(value, CultureInfo.InvariantCulture));
+        if (g.GetComponent<Toggle>() is Toggle toggle) { bool on = bool.Parse(value); return Run(name, () => toggle.isOn = on); }
+        if (g.GetComponent<Slider>() is Slider slider) { float at = float.Parse(value, CultureInfo.InvariantCulture); return Run(name, () => slider.value = at); }
         if (g.GetComponent<InputField>() is InputField field) return Run(name, () => field.text = value);
         return Say(name + " takes no value");
     }
@@ -109,7 +109,6 @@ static class Program
     static bool Run(string name, Action calls)
     {
         try { calls(); }
-        catch (FormatException) { throw; }
         catch (Exception e) { Console.WriteLine("exception in " + name + ": " + e); }
         if (!Engine.QuitRequested) Engine.Frame();
         return true;
