@@ -16,6 +16,7 @@ public class BoardTests
         Assert.Contains("camera size 5 at 0.0,0.0  board board 1  music music 1", shows[1]);
         Assert.True(Host.Number(shows[2], "hourglass", "hourglass 0.") < Host.Number(shows[1], "hourglass", "hourglass 0."));
         Assert.Contains("camera size 6.43", Host.Play(Host.NewGame + "show", args: " --screen 1024x768"));
+        Assert.Contains("camera size 5.8", Host.Play(Host.NewGame + "show", args: " --screen 1280x800"));
 
         string band = Host.Play("set WaveField 20\nclick GoToWave\nwait 5\nshow\nwait 5\nshow");
         shows = band.Split("> show");

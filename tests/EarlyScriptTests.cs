@@ -176,9 +176,15 @@ public class EarlyScriptTests
         piece.parent = parent;
         Frames(2);
         Engine.SendToObject(piece.gameObject, "OnParticleCollision");
+        var otherParent = Make("other corpse");
+        otherParent.AddComponent<killme>();
+        var other = Make("other piece").AddComponent<noRigidExplode>();
+        other.parent = otherParent;
         Frames(10);
         Assert.True(piece.transform.position.x < 0);
         Frames(130);
         Assert.True(parent == null);
+        Assert.Equal(0f, other.transform.position.x);
+        Assert.False(otherParent == null);
     }
 }

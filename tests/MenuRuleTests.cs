@@ -1,5 +1,7 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The rules the menu's jobs rest on, through the game's own classes.</summary>
@@ -39,6 +41,26 @@ public class MenuRuleTests
         Assert.Equal(65, Abilities.getTalents());
         Assert.Equal(0.025f, Abilities.movespeed);
         Assert.Equal(55, Abilities.vision_CD);
+    }
+
+    [Fact]
+    public void ATalentButtonWithoutAMinusStillBuys()
+    {
+        Engine.LoadLevel(0);
+        new GameObject("sounds").AddComponent<soundFXManager>();
+        staticStatus.soundfx = 0;
+        PointsSystem.setMove(0);
+        Abilities.setCicadaLevel(0, 0, 5);
+        PointsSystem.setTemps();
+        var plus = new GameObject("plus").AddComponent<SkillMinus>();
+        plus.type = 1;
+        plus.segs = Enumerable.Range(0, 10).Select(i => new GameObject("seg").AddComponent<Image>()).ToArray();
+        foreach (Image seg in plus.segs) seg.enabled = false;
+        plus.increase();
+        Assert.True(plus.segs[0].enabled);
+        Assert.Equal((1, 3), (PointsSystem.getMove(), Abilities.getTalents()));
+        staticStatus.soundfx = 1;
+        PointsSystem.setMove(0);
     }
 
     [Fact]

@@ -142,6 +142,7 @@ public class TutorialExpertTests
             string all = "";
             for (int i = 0; i < 3; i++)
                 all += shown = game.Send("tap Tile" + Session.Target(shown) + "\nwait 0.85");
+            Assert.StartsWith("cicada tile 36 ", Host.Line(game.Send("tap Teleport\ntap Tile36\nwait 4"), "cicada"));
             Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(all, "sound FX22 shield hit").Count);
             Assert.DoesNotContain("the screen is grey", shown);
             Assert.DoesNotContain(" shield ", Host.Line(shown, "enemies"));
@@ -151,6 +152,7 @@ public class TutorialExpertTests
     [Fact]
     public void CorruptedTeleportBringsAnEnemyNextToTheCicada()
     {
+            Assert.Contains("txtDistance: DISTANCE 2", Host.Line(shown, "texts"));
         var (game, shown) = Expert(3, "Teleport", "teleport");
         using (game)
         {

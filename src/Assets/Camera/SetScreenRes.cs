@@ -100,7 +100,7 @@ public class SetScreenRes : MonoBehaviour
 			c.orthographicSize = f_3_2;
 			c2.orthographicSize = f_3_2;
 			currentAspect = aspect.A3_2;
-		} else if (ratio.x == 16f && ratio.y == 10f) {
+		} else if (ratio.x == 8f && ratio.y == 5f) {
 			c.orthographicSize = f_16_10;
 			c2.orthographicSize = f_16_10;
 			currentAspect = aspect.A16_10;

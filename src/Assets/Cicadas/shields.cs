@@ -47,7 +47,7 @@ public class shields : MonoBehaviour {
 	}
 
 	public void deactivateShield(){
-		mr.enabled = true;
+		mr.enabled = false;
 	}
 
 	public void activateShield(){

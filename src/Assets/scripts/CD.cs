@@ -41,7 +41,7 @@ public class CD : MonoBehaviour {
 			break;
 			case 2:
 				if(Abilities.ultrasonic_Shot_current < Abilities.ultrasonic_Shot_CD && Abilities.ultrasonic_Shot_current > 0){
-					cutout = cutoutMin+(((cutoutVar)/Abilities.vision_CD)*(Abilities.vision_CD-Abilities.ultrasonic_Shot_current));
+					cutout = cutoutMin+(((cutoutVar)/Abilities.ultrasonic_Shot_CD)*(Abilities.ultrasonic_Shot_CD-Abilities.ultrasonic_Shot_current));
 
 				}else if(Abilities.shockOnCD){
 					soundFXManager._soundFXManger.playSound(0);
@@ -55,7 +55,7 @@ public class CD : MonoBehaviour {
 			break;
 			case 3:
 				if(Abilities.burrow_current < Abilities.burrow_CD && Abilities.burrow_current > 0){
-					cutout = cutoutMin+(((cutoutVar)/Abilities.vision_CD)*(Abilities.vision_CD-Abilities.burrow_current));
+					cutout = cutoutMin+(((cutoutVar)/Abilities.burrow_CD)*(Abilities.burrow_CD-Abilities.burrow_current));
 					
 				}else if(Abilities.teleportOnCD){
 					soundFXManager._soundFXManger.playSound(0);

@@ -50,7 +50,7 @@ public class FractureController : MonoBehaviour {
 		Vector3 position = caller.transform.position;
 		Texture2D text = (Texture2D)caller.GetComponent<MeshRenderer> ().material.mainTexture;
 		if (boom == false || Abilities.earthCorrupted == false) {
-			for (int x = 0; x < fractures.Length - 1; x++) {
+			for (int x = 0; x < fractures.Length; x++) {
 				if (fractures [x].GetComponent<FractureEnabled> ().getBoard () == false) {
 					corpseToBoard (fractures [x], quat, position, text, boom);
 					caller.GetComponent<Enemy> ().moveCorpse ();
@@ -58,7 +58,7 @@ public class FractureController : MonoBehaviour {
 				}
 			}
 		} else if (boom == true && Abilities.earthCorrupted == true) {
-			for (int x = 0; x < HCFractures.Length - 1; x++) {
+			for (int x = 0; x < HCFractures.Length; x++) {
 				if (HCFractures [x].GetComponent<FractureEnabled> ().getBoard () == false) {
 					corpseToBoard (HCFractures [x], quat, position, text, boom);
 					bringback(HCFractures [x], caller);

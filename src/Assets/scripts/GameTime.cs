@@ -380,8 +380,8 @@ public class GameTime : MonoBehaviour {
 				enemx = enemx + enemy;
 				dif = diff (enemx, cicMag);
 				magnatudes [redifinement] = dif;
-				redifinement += 1;
 			}
+			redifinement += 1;
 		}
 		rankList (magnatudes, allEnemies);
 	}
@@ -418,7 +418,7 @@ public class GameTime : MonoBehaviour {
 					g [x].GetComponent<Enemy> ().setX (999);
 					g [x].GetComponent<Enemy> ().setY (999);
 				} else if (g [x].GetComponent<Enemy> ().activea == 1) {
-					lastOne++;
+					lastOne = x + 1;
 					int tempx = g [x].GetComponent<Enemy> ().getX ();
 					int tempy = g [x].GetComponent<Enemy> ().getY ();
 					if (diff (tempx, xCheck) <= diff (tempy, yCheck)) {

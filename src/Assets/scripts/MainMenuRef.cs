@@ -45,7 +45,7 @@ public class mainmenuRef : MonoBehaviour
         float h = Screen.height / Screen.dpi;
         float w = Screen.width / Screen.dpi;
         double cents = Mathf.Sqrt(Mathf.Pow(w, 2) + Mathf.Pow(h, 2));
-        if (cents > 7.0)
+        if (cents > 7.0 && Screen.dpi > 0)
         {
             QualitySettings.anisotropicFiltering = AnisotropicFiltering.ForceEnable;//settings code
         }

@@ -242,6 +242,7 @@ public class mainCamLaser : MonoBehaviour
                                 case 33:
                                 case 41:
                                 case 49:
+                                case 57:
                                     sideB = -1;
                                     break;
                             }
@@ -306,7 +307,7 @@ public class mainCamLaser : MonoBehaviour
                             int newPos = hit.collider.GetComponent<touch>().cicadaonme;
                             int[] xyCic = staticStatus.retrievesMagnetude(pos, false);
                             int[] xyTouch = staticStatus.retrievesMagnetude(newPos, false);
-                            int distance = Mathf.Abs(Mathf.Abs(Mathf.Abs(xyCic[0]) - Mathf.Abs(xyTouch[0]) + (Mathf.Abs(xyCic[1]) - Mathf.Abs(xyTouch[1]))));
+                            int distance = Mathf.Abs(Mathf.Abs(xyCic[0]) - Mathf.Abs(xyTouch[0])) + Mathf.Abs(Mathf.Abs(xyCic[1]) - Mathf.Abs(xyTouch[1]));
                             BonusManager._BM.TeleBonus(distance, enemyIsSurrounded);
                         }
 

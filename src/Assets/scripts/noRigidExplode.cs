@@ -13,7 +13,7 @@ public class noRigidExplode : MonoBehaviour {
 	private float cut = 2.5f;
 	
 	
-	private static bool boom;
+	private bool boom;
 	
 	public GameObject parent;
 	

@@ -63,7 +63,7 @@ public class SkillMinus : MonoBehaviour {
 
 		if (decreaser <= 0 && minus != null) {
 			minus.interactable = false;
-		} else if (decreaser > 0) {
+		} else if (decreaser > 0 && minus != null) {
 			minus.interactable = true;
 		}
 	}

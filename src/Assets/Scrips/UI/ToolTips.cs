@@ -28,10 +28,10 @@ public class ToolTips : MonoBehaviour {
 		int i = 0;
 
 		if(!Abilities.hardisinuse){
-			i = Random.Range(0, tips.Length-1);
+			i = Random.Range(0, tips.Length);
 			GetComponent<Text>().text = tips[i];
 		} else if(Abilities.hardisinuse){
-			i = Random.Range(0, expertTips.Length-1);
+			i = Random.Range(0, expertTips.Length);
 			GetComponent<Text>().text = expertTips[i];
 		}
 
