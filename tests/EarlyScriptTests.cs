@@ -47,7 +47,7 @@ public class EarlyScriptTests
         Assert.False(GameObject.FindWithTag("mainBlock").GetComponent<Collider>().enabled);
         Tap(Button("btnInfo", 4));
         Assert.True(info.GetComponent<MeshRenderer>().enabled && info.GetComponent<MeshCollider>().enabled);
-        Tap(Button("optionInfo", 5));
+        Tap(info);
         Assert.False(info.GetComponent<MeshRenderer>().enabled);
         Tap(Button("btnNewGame", 6));
         Assert.Equal(1, Application.loadedLevel);

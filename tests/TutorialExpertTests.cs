@@ -83,6 +83,35 @@ public class TutorialExpertTests
         }
     }
 
+    [Fact]
+    public void PausingInTheTutorialGivesThePopupBackItsTouches()
+    {
+        Engine.LoadLevel(0);
+        GameTime.soptionsmenu = new GameObject("options");
+        var musicObject = new GameObject("music");
+        musicObject.SetActive(false);
+        musicObject.AddComponent<MusicSelector>().MasterMusicMixer = new UnityEngine.Audio.AudioMixer();
+        musicObject.SetActive(true);
+        if (staticStatus.ispaused()) staticStatus.pauseGame();
+        var popup = new GameObject("popup");
+        popup.SetActive(false);
+        var touches = popup.AddComponent<GraphicRaycaster>();
+        popup.AddComponent<UIGrowth>().gr = touches;
+        (TutorialMode.tutorialmode, TutorialMode.tutorialSeq) = (true, 0);
+        popup.SetActive(true);
+        Assert.False(touches.enabled);
+        staticStatus.pauseGame();
+        Assert.True(touches.enabled);
+        staticStatus.pauseGame();
+        Assert.False(touches.enabled);
+        touches.enabled = true; // a popup grows
+        staticStatus.pauseGame();
+        staticStatus.pauseGame();
+        Assert.True(touches.enabled);
+        TutorialMode.tutorialmode = false;
+        Engine.LoadLevel(0);
+    }
+
     static (Session game, string shown) Expert(int seed, string corrupted, string disc)
     {
         string data = Host.NewDataFolder();
@@ -113,6 +142,7 @@ public class TutorialExpertTests
         using (game)
         {
             Assert.Contains("qCorrupt", Host.Line(shown, "panels"));
+            Assert.StartsWith("cicada tile 36 ", Host.Line(game.Send("tap Teleport\ntap Tile36\nwait 4"), "cicada"));
             shown = ShootUntil(game, shown, "sound FX19 corrupted quake");
             Assert.Contains("black", Host.Line(shown, "tiles lit"));
             int remaining = Host.Number(shown, "wave", "remaining ");
@@ -122,6 +152,7 @@ public class TutorialExpertTests
             shown = game.Send("wait 1");
             Assert.Contains("ExpertWaveComplete", Host.Line(shown, "panels"));
             Assert.Contains("bAccuracy: 100.0%", Host.Line(shown, "texts"));
+            Assert.Contains("txtDistance: DISTANCE 2", Host.Line(shown, "texts"));
             Assert.Matches(@"bTime: 00:0\d:\d\d", Host.Line(shown, "texts"));
             string later = game.Send("wait 3");
             Assert.True(later.Contains("bNoMiss: +"), later);
@@ -142,7 +173,6 @@ public class TutorialExpertTests
             string all = "";
             for (int i = 0; i < 3; i++)
                 all += shown = game.Send("tap Tile" + Session.Target(shown) + "\nwait 0.85");
-            Assert.StartsWith("cicada tile 36 ", Host.Line(game.Send("tap Teleport\ntap Tile36\nwait 4"), "cicada"));
             Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(all, "sound FX22 shield hit").Count);
             Assert.DoesNotContain("the screen is grey", shown);
             Assert.DoesNotContain(" shield ", Host.Line(shown, "enemies"));
@@ -152,7 +182,6 @@ public class TutorialExpertTests
     [Fact]
     public void CorruptedTeleportBringsAnEnemyNextToTheCicada()
     {
-            Assert.Contains("txtDistance: DISTANCE 2", Host.Line(shown, "texts"));
         var (game, shown) = Expert(3, "Teleport", "teleport");
         using (game)
         {
@@ -162,6 +191,34 @@ public class TutorialExpertTests
             Assert.DoesNotContain("halted", shown);
             Assert.Contains(Session.Standing(shown), e => Session.Distance(e.tile, Session.Cicada(shown)) == 1);
         }
+    }
+
+    [Fact]
+    public void ShieldModeTakesTheWeaponColourOnlyFromShieldsStillUp()
+    {
+        Engine.LoadLevel(0);
+        TutorialMode.tutorialmode = false;
+        FieldInfo look = typeof(shields).GetField("mr", BindingFlags.Instance | BindingFlags.NonPublic);
+        var made = new System.Collections.Generic.List<shields>();
+        foreach (Color colour in new[] { Color.red, Color.blue })
+        {
+            var enemy = new GameObject("enemy") { tag = "enemy" };
+            enemy.AddComponent<Enemy>();
+            var shield = new GameObject("shield");
+            shield.transform.parent = enemy.transform;
+            var renderer = shield.AddComponent<MeshRenderer>();
+            renderer.sharedMaterial = new Material();
+            renderer.material.color = colour;
+            made.Add(shield.AddComponent<shields>());
+            look.SetValue(made[^1], renderer);
+        }
+        FieldInfo mode = typeof(ExpertControl).GetField("_shieldMode", BindingFlags.Static | BindingFlags.NonPublic);
+        mode.SetValue(null, true);
+        made[0].deactivateShield();
+        Assert.False(made[0].isShieldOn());
+        for (int i = 0; i < 20; i++) Assert.Equal(Color.blue, staticStatus.randomizeWeapon());
+        mode.SetValue(null, false);
+        Engine.LoadLevel(0);
     }
 
     [Fact]
@@ -180,9 +237,17 @@ public class TutorialExpertTests
         bonus.EarthBonus(5);
         bonus.EarthBonus(12);
         bonus.TeleBonus(3, true);
+        Abilities.visionshot = 1;
+        foreach (int colour in new[] { 0, 4 }) { bonus.setColourMatch(colour); bonus.checkColourMatch(colour); }
+        Abilities.visionshot = 0;
         bonus.calculateBonuses();
-        // Richter 5: 5*2*30; magnitude 12: 12*20*30 + 200*30; lives: 2*30*10; no miss: 100*30; the teleport is corrupted
-        Assert.Equal(1000 + 300 + 7200 + 6000 + 600 + 3000, staticStatus.score);
+        // blue and red: 150*30 each; Richter 5: 5*2*30; magnitude 12: 12*20*30 + 200*30; lives: 2*30*10; no miss: 100*30; the teleport is corrupted
+        Assert.Equal(1000 + 9000 + 300 + 7200 + 6000 + 600 + 3000, staticStatus.score);
+        MethodInfo step = typeof(BonusManager).GetMethod("FixedUpdate", BindingFlags.Instance | BindingFlags.NonPublic);
+        for (int i = 0; i < 2000; i++) step.Invoke(bonus, null);
+        Text Shown(string name) => (Text)typeof(BonusManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bonus);
+        Assert.Equal((staticStatus.score - 1000).ToString(), Shown("bSubScore").text);
+        Assert.Equal(staticStatus.score.ToString(), Shown("bFinalScore").text);
         Object.Destroy(panel);
     }
 }

@@ -247,6 +247,7 @@ public class Abilities : MonoBehaviour
         {
             if ((points - 1) == 10) { rotationRate = 3; }
             else if ((points - 1) > 4) { rotationRate = 2; }
+            else { rotationRate = d_rotationRate; }
             movespeed = Arrmovementspeed[(points - 1)]; 
         }
     }

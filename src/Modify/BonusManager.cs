@@ -151,18 +151,19 @@ public class BonusManager : MonoBehaviour
 
     void UpdateColourScore()
     {
+        colourScore = 0;
         if (red)
-        {colourScore = updateBonus(baRed, bRed);}
+        {colourScore += updateBonus(baRed, bRed);}
         if (green)
-        {colourScore = updateBonus(baGreen, bGreen);}
+        {colourScore += updateBonus(baGreen, bGreen);}
         if (blue)
-        {colourScore = updateBonus(baBlue, bBlue);}
+        {colourScore += updateBonus(baBlue, bBlue);}
         if (black)
-        {colourScore = updateBonus(baBlack, bBlack);}
+        {colourScore += updateBonus(baBlack, bBlack);}
         if (violet)
-        {colourScore = updateBonus(baViolet, bViolet);}
+        {colourScore += updateBonus(baViolet, bViolet);}
         if (yellow)
-        {colourScore = updateBonus(baYellow, bYellow);}
+        {colourScore += updateBonus(baYellow, bYellow);}
     }
 
     void UpdateScores()
@@ -328,7 +329,6 @@ public class BonusManager : MonoBehaviour
                 colourMultipler++;
             }
             colourScore *= colourMultipler;
-            staticStatus.score += colourScore;
             colourScore = 0;
         }
         if (!Abilities.earthCorrupted)

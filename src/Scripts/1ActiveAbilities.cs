@@ -106,7 +106,7 @@ public class SaveAndLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(MelvotroInternal.internalPathName + fileName3, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + fileName3, FileMode.Open);
             SavedTalents data = (SavedTalents)bf.Deserialize(file);
             file.Close();
 
@@ -183,7 +183,7 @@ public class SaveAndLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(MelvotroInternal.internalPathName + fileName, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + fileName, FileMode.Open);
             ActiveAbilities data = (ActiveAbilities)bf.Deserialize(file);
             file.Close();
 
@@ -211,7 +211,7 @@ public class SaveAndLoad
 
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(MelvotroInternal.internalPathName + tempFileName, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + tempFileName, FileMode.Open);
             SavedGameState data = (SavedGameState)bf.Deserialize(file);
             text.text = "WAVE " + data.currentLevel;
 
@@ -245,7 +245,7 @@ public class SaveAndLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(MelvotroInternal.internalPathName + fileName2, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + fileName2, FileMode.Open);
             SavedGameState data = (SavedGameState)bf.Deserialize(file);
             file.Close();
             File.Delete(MelvotroInternal.internalPathName + fileName2);
@@ -287,7 +287,7 @@ public class SaveAndLoad
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            FileStream file = File.Open(MelvotroInternal.internalPathName + fileName2E, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + fileName2E, FileMode.Open);
             SavedGameState data = (SavedGameState)bf.Deserialize(file);
             file.Close();
             File.Delete(MelvotroInternal.internalPathName + fileName2E);

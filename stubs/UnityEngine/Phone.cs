@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly string className;
         readonly string path;
@@ -36,6 +36,8 @@ namespace UnityEngine
             else if (method == "timedVibrateWithPattern") Engine.Report("vibrate pattern " + string.Join(",", (long[])args[0]) + " repeat " + args[1]);
             else throw new NotSupportedException(className + "." + method);
         }
+
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -10,7 +10,7 @@ public class OSHookBridge {
 
     public static void timedVibrate(long l)
     {
-        AndroidJavaObject miniJava = new AndroidJavaObject("uk.co.veltebex.plugin.Bridge");
+        using AndroidJavaObject miniJava = new AndroidJavaObject("uk.co.veltebex.plugin.Bridge");
         if (staticStatus.vibrate == 1)
         {
             miniJava.Call("timedVibrate", new object[]{ l });
@@ -20,7 +20,7 @@ public class OSHookBridge {
     public static void timedVibrateWithPattern(long[] l, int i)
     {
 
-        AndroidJavaObject miniJava = new AndroidJavaObject("uk.co.veltebex.plugin.Bridge");
+        using AndroidJavaObject miniJava = new AndroidJavaObject("uk.co.veltebex.plugin.Bridge");
         if (staticStatus.vibrate == 1)
         {
             miniJava.Call("timedVibrateWithPattern", new object[] { l, i });

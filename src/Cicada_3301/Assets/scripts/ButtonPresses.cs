@@ -58,7 +58,7 @@ public class ButtonPresses : MonoBehaviour {
 				}else if(hit.collider.tag == "btnInfo"){		// Background for the info
 					infoBkButton.GetComponent<MeshCollider>().enabled = true;
 					infoBkButton.GetComponent<MeshRenderer>().enabled = true;
-				}else if(hit.collider.tag == "optionInfo"){		// Background of the info disappear when clicked
+				}else if(hit.collider.tag == "btnInfoBk"){		// Background of the info disappear when clicked
 					infoBkButton.GetComponent<MeshCollider>().enabled = false;
 					infoBkButton.GetComponent<MeshRenderer>().enabled = false;
 				}else if(hit.collider.tag == "btQuit"){

@@ -54,7 +54,7 @@ public class crumbControl : MonoBehaviour {
 				rand = UnityEngine.Random.Range (0f, speed);
 			  
 				pos.y += rand;
-				Quaternion newOrientation = new Quaternion(x,y,z,1);
+				Quaternion newOrientation = Quaternion.Euler(x,y,z);
 				if (staticStatus.graphicQuality != 1) {
 					transform.rotation = newOrientation;
 					staticpos = transform.position;

@@ -202,7 +202,7 @@ if(TutorialMode.tutorialmode && TutorialMode.tutorialSeq == 2){
 
 	void FixedUpdate(){
 
-		if (offX.y == 1) {
+		if (offX.y >= 1) {
 			offX.x =-0.01f;
 			offX.y = -0.01f;
 				}

@@ -341,8 +341,8 @@ public class staticStatus : MonoBehaviour {
 				if(i.GetComponent<Enemy>().activea == 1){
 					if(!ExpertControl.shieldMode() || (ExpertControl.shieldMode() && i.GetComponentInChildren<shields>().isShieldOn())){
 						refined[refinedSelector] = i;
+						refinedSelector +=1;
 					}
-					refinedSelector +=1;
 				}
 			}
 		
@@ -447,6 +447,7 @@ public class staticStatus : MonoBehaviour {
 			if (TutorialMode.tutorialmode && tempGR == false)
 			{
 				UIGrowth.UIGrowthSinglton.gr.enabled = false;
+				tempGR = true;
 			}
 			MusicSelector._musicSelector.unpauseMusic();
 		}
