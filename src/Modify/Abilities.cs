@@ -295,7 +295,7 @@ public class Abilities : MonoBehaviour
     {
         return ShockUnlock;
     }
-    public static int getTeleportShock()
+    public static int getUnlockTeleport()
     {
         return TeleportUnlock;
     }

@@ -119,7 +119,7 @@ public class Enemy : MonoBehaviour {
 				TutorialMode.tutorialSeq = 2;
 				
 				SaveAndLoad.SaveUnlocks();
-			}if(!Abilities.teleportActive && staticStatus.wave == Abilities.getTeleportShock() && !Abilities.teleportActive){
+			}if(!Abilities.teleportActive && staticStatus.wave == Abilities.getUnlockTeleport() && !Abilities.teleportActive){
 				staticStatus.checkLevel = true;
 				Abilities.teleportActive = true;
 				teleNow = true;

@@ -419,7 +419,7 @@ public class miscButtonFunc : MonoBehaviour {
 		}
 		
 		if(!Abilities.teleportActive){
-			AbilityTele.text= "WAVE\n" + Abilities.getTeleportShock().ToString();
+			AbilityTele.text= "WAVE\n" + Abilities.getUnlockTeleport().ToString();
 		}else if(Abilities.teleportActive){
 			
 			AbLockTele.gameObject.SetActive(false);
@@ -440,7 +440,7 @@ public class miscButtonFunc : MonoBehaviour {
 				turnOnSpin(SSpin1, SSpin2);
 				soundFXManager._soundFXManger.playSound(2);
 			}
-			else if(Abilities.getTeleportShock()==staticStatus.wave && Enemy.teleNow){
+			else if(Abilities.getUnlockTeleport()==staticStatus.wave && Enemy.teleNow){
 				turnOnSpin(TSpin1, TSpin2);
 				soundFXManager._soundFXManger.playSound(2);
 			}

@@ -6,7 +6,7 @@ public class ToolTips : MonoBehaviour {
 		"Abilities unlocks after completing waves "+
 		Abilities.getUnlockVision()+", "+
 		Abilities.getUnlockShock()+" and "+
-		Abilities.getTeleportShock(),
+		Abilities.getUnlockTeleport(),
 
 		"The Eye allows you to shoot "+
 		Abilities.d_visionshot+
