@@ -207,14 +207,12 @@ public class Abilities : MonoBehaviour
 
     public static float getArrLuck(int i)
     {
-        float retu = (Arrluck[i])*100;
-        return retu;
+        return Arrluck[i] * 100;
     }
 
     public static float getCurrentSpeed()
     {
-        float retu = percentify(d_movespeed, movespeed);
-        return retu;
+        return percentify(d_movespeed, movespeed);
     }
 
     private static float percentify(float start, float current)
@@ -226,14 +224,12 @@ public class Abilities : MonoBehaviour
 
     public static float getArrMoveSpeed(int i)
     {
-        float retu = percentify(d_movespeed, Arrmovementspeed[i]);
-        return retu;
+        return percentify(d_movespeed, Arrmovementspeed[i]);
     }
 
     public static int getArrCooldown(int i)
     {
-        int retu = Arrcooldown[i];
-        return retu;
+        return Arrcooldown[i];
     }
 
     public static void pointsSetMoveSpeed(int points)

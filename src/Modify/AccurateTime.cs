@@ -22,8 +22,7 @@ public class AccurateTime : MonoBehaviour
 
     public float getAccuracy()
     {
-        float retu =((float)hits/(float)shots) *100;
-        return retu;
+        return ((float)hits / shots) * 100;
     }
 
     void Start()

@@ -75,8 +75,7 @@ public class AnimateGreen : MonoBehaviour
 
     private double diffStartCurrent(double prev, double current)
     {
-        double retu = current - prev;
-        return retu;
+        return current - prev;
     }
 
     void squishPoints()

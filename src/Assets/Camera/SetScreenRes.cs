@@ -112,7 +112,7 @@ public class SetScreenRes : MonoBehaviour
 	}
 	private Vector2 GetAspectRatio(int x, int y)
 	{
-		float r = (float)x / (float)y;
+		float r = (float)x / y;
 
 		int j = 0;
 		while (true)

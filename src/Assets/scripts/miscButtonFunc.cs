@@ -358,20 +358,17 @@ public class miscButtonFunc : MonoBehaviour {
 	}
 	
 	public void fetchPoints(){
-		string x = Abilities.getTalents().ToString();
-		currentText.text=x;
+		currentText.text=Abilities.getTalents().ToString();
 	}
 	
 	public void fetchGreenPoints(){
 		
-		string x = staticStatus.startPoints.ToString();
-		currentText.text = x;
+		currentText.text = staticStatus.startPoints.ToString();
 	}
 
 	public void GameOverFetchPoints(){
-		string x = Abilities.getTalents().ToString();
 		if(GameTime.sGameOver.activeSelf){
-			currentTextGameOver.text=x;
+			currentTextGameOver.text=Abilities.getTalents().ToString();
 		}
 	}
 	
