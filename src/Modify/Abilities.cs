@@ -252,7 +252,7 @@ public class Abilities : MonoBehaviour
     {
         if ((points - 1) < 0)
         {
-            Enemy.dropchance = 0.01f;
+            Enemy.dropchance = Enemy.d_dropchance;
         }
         else if ((points - 1) >= 0)
         {

@@ -361,7 +361,7 @@ public class mainCamLaser : MonoBehaviour
                             {
                                 if (Abilities.visionshot > 0)
                                 {
-                                    if (Abilities.hardisinuse && Abilities.visionshot == 3)
+                                    if (Abilities.hardisinuse && Abilities.visionshot == Abilities.d_visionshot)
                                     {
                                         BonusManager._BM.setColourMatch(hit.collider.GetComponent<Enemy>().outColor);
                                     } 
