@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The abilities' jobs (J20–J23), played through the host, and the quake's reach.</summary>
+/// <summary>Vision, Quake, Teleport and their cooldowns, played through the host, and the quake's reach.</summary>
 public class AbilityTests
 {
     static Session Unlocked(int cooldown = 0)

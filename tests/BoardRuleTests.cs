@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The rules the board's jobs rest on, through the game's own classes.</summary>
+/// <summary>The rules the board rests on, through the game's own classes.</summary>
 public class BoardRuleTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>The board's jobs (J10–J19), played through the host.</summary>
+/// <summary>The board, played through the host.</summary>
 public class BoardTests
 {
     static string Continue(Session game) => game.Send("click Continue\nwait 5");

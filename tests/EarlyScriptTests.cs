@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Scripts of the earlier builds (J28), which no level holds: each on only the objects it reads.</summary>
+/// <summary>Scripts of the earlier builds, which no level holds: each on only the objects it reads.</summary>
 public class EarlyScriptTests
 {
     static GameObject Make(string name, string tag = "Untagged", float x = 0, float z = 0)

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the menu's jobs rest on, through the game's own classes.</summary>
+/// <summary>The rules the main menu rests on, through the game's own classes.</summary>
 public class MenuRuleTests
 {
     [Fact]

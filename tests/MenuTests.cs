@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>The main menu's jobs (J1–J9), played through the host.</summary>
+/// <summary>The main menu, played through the host.</summary>
 public class MenuTests
 {
     [Fact]

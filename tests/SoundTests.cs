@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Sound, music (J26) and vibration (J27), played through the host.</summary>
+/// <summary>Sound, music and vibration, played through the host.</summary>
 public class SoundTests
 {
     [Fact]

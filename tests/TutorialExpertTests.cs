@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The tutorial (J24) and Expert mode (J25), played through the host, and the rules they rest on.</summary>
+/// <summary>The tutorial and Expert mode, played through the host, and the rules they rest on.</summary>
 public class TutorialExpertTests
 {
     const string Begin = "click NewGame\nclick TutorialYes\nwait 5";
