@@ -66,8 +66,7 @@ public class shields : MonoBehaviour {
 	}
 
 	public Color getShieldColor(){
-		Color c = this.GetComponent<Renderer>().material.color;
-		return c;
+		return this.GetComponent<Renderer>().material.color;
 	}
 
 	private void notmyColour(){

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System;
 
 public class XPGetTxt : MonoBehaviour {
 	// Use this for initialization
@@ -12,8 +11,7 @@ public class XPGetTxt : MonoBehaviour {
 		}
 
 		if (kills > 0) {
-			String txt = kills.ToString();
-			GetComponent<Text> ().text = "+" + txt + " XP";
+			GetComponent<Text> ().text = "+" + kills.ToString() + " XP";
 		} else {
 			GetComponent<Text> ().text = string.Empty;
 		}
