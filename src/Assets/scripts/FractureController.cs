@@ -27,7 +27,7 @@ public class FractureController : MonoBehaviour {
 		instancePos.z = instancePos.z - 10;
 		fracControl = this.gameObject;
 
-		for(int x = 0; x < 20; x++){
+		for(int x = 0; x < fractures.Length; x++){
 		fractures[x] = (GameObject)Instantiate (fracturePrefab, instancePos, fracturePrefab.transform.rotation);
 			instancePos.z = instancePos.z + 1;
 		}
@@ -36,7 +36,7 @@ public class FractureController : MonoBehaviour {
 		instancePos.z = instancePos.z - 10;
 		instancePos.x = instancePos.x - 2;
 		if(Abilities.hardisinuse){
-			for(int x = 0; x < 14; x++){
+			for(int x = 0; x < HCFractures.Length; x++){
 				HCFractures[x] = (GameObject)Instantiate (HCfracturesRez, instancePos, HCfracturesRez.transform.rotation);
 				instancePos.z = instancePos.z + 2;
 			}
