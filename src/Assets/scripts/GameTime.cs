@@ -69,9 +69,6 @@ public class GameTime : MonoBehaviour {
 
 	private bool colorChangeReq;
 
-	static GameTime(){
-	}
-
 	public static void colorVines(Color c){
 
 		sVines.color = c;

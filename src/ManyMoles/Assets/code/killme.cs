@@ -1,9 +1,6 @@
 using UnityEngine;
 public class killme : MonoBehaviour {
 
-	public killme(){
-	}
-
 	// Use this for initialization
 	void Start () {
 	
