@@ -29,7 +29,7 @@ static class Report
         lines.Add($"wave {staticStatus.wave}  lives {staticStatus.lives}  score {staticStatus.score}  remaining {staticStatus.remaining}  missed {staticStatus.missed}" + (Abilities.hardisinuse ? "  EXPERT" : "") + (TutorialMode.tutorialmode ? "  tutorial " + TutorialMode.tutorialSeq : ""));
         if (Application.loadedLevel == 1)
         {
-            lines.Add("weapon " + Colour(staticStatus.c1) + (Abilities.visionshot > 0 ? $" (vision: any colour, {Abilities.visionshot} shots)" : ""));
+            lines.Add("weapon " + Colour(staticStatus.weaponColour) + (Abilities.visionshot > 0 ? $" (vision: any colour, {Abilities.visionshot} shots)" : ""));
             Quaternion q = mainCamLaser.sCic.transform.rotation;
             int facing = ((int)Math.Round(2 * Math.Atan2(q.y, q.w) * 180 / Math.PI) % 360 + 360) % 360;
             lines.Add("cicada tile " + staticStatus.currentPosition + " facing " + facing + (cicada.godmode ? " shielded" : "") + (cicada.foward ? " walking" : ""));

@@ -137,14 +137,14 @@ public class mainCamLaser : MonoBehaviour
 
     private void init()
     {
-        staticStatus.c1 = staticStatus.randomizeWeapon();
-        GameTime.colorVines(staticStatus.c1);
-        mushLight.GetComponent<SpriteRenderer>().color = staticStatus.c1;
-        laser1.GetComponent<MeshRenderer>().sharedMaterial.color = staticStatus.c1;
-        laser1.GetComponent<LineRenderer>().material.mainTexture = staticStatus.laserTextures[staticStatus.colourToNo(staticStatus.c1)];
-        mushLight2.GetComponent<SpriteRenderer>().color = staticStatus.c1;
-        laser2.GetComponent<MeshRenderer>().sharedMaterial.color = staticStatus.c1;
-        laser2.GetComponent<LineRenderer>().material.mainTexture = staticStatus.laserTextures[staticStatus.colourToNo(staticStatus.c1)];
+        staticStatus.weaponColour = staticStatus.randomizeWeapon();
+        GameTime.colorVines(staticStatus.weaponColour);
+        mushLight.GetComponent<SpriteRenderer>().color = staticStatus.weaponColour;
+        laser1.GetComponent<MeshRenderer>().sharedMaterial.color = staticStatus.weaponColour;
+        laser1.GetComponent<LineRenderer>().material.mainTexture = staticStatus.laserTextures[staticStatus.colourToNo(staticStatus.weaponColour)];
+        mushLight2.GetComponent<SpriteRenderer>().color = staticStatus.weaponColour;
+        laser2.GetComponent<MeshRenderer>().sharedMaterial.color = staticStatus.weaponColour;
+        laser2.GetComponent<LineRenderer>().material.mainTexture = staticStatus.laserTextures[staticStatus.colourToNo(staticStatus.weaponColour)];
 
 
     }
@@ -341,7 +341,7 @@ public class mainCamLaser : MonoBehaviour
                         staticStatus.GOTarget = hit.collider.gameObject;
 
                         //if you are playing in expert mode and you are not trying to shield youself and the enemies colour matches your colour and the enemy is not other end of shield
-                        if (Abilities.hardisinuse && ExpertControl.shieldMode() && hit.collider.gameObject.GetComponentInChildren<shields>().checkShieldColor() == staticStatus.c1 && hit.collider.gameObject.GetComponentInChildren<shields>().isShieldOn())
+                        if (Abilities.hardisinuse && ExpertControl.shieldMode() && hit.collider.gameObject.GetComponentInChildren<shields>().checkShieldColor() == staticStatus.weaponColour && hit.collider.gameObject.GetComponentInChildren<shields>().isShieldOn())
                         {
                             if (altfire)
                             {
@@ -357,7 +357,7 @@ public class mainCamLaser : MonoBehaviour
                         }
                         else
                         {
-                            if (!ExpertControl.shieldMode() && hit.collider.gameObject.GetComponent<Enemy>().shade == staticStatus.c1 || Abilities.visionshot > 0)
+                            if (!ExpertControl.shieldMode() && hit.collider.gameObject.GetComponent<Enemy>().shade == staticStatus.weaponColour || Abilities.visionshot > 0)
                             {
                                 if (Abilities.visionshot > 0)
                                 {

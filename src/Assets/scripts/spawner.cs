@@ -21,7 +21,7 @@ public class spawner : MonoBehaviour {
 
 	}
 	static void RefreshColor(){
-		staticStatus.c1 = staticStatus.randomizeWeapon();
+		staticStatus.weaponColour = staticStatus.randomizeWeapon();
 	}
 
 	public void spawnEnemies(){

@@ -50,7 +50,7 @@ public class staticStatus : MonoBehaviour {
 	public static Texture2D[] laserTextures = new Texture2D[6]; //Blue,Black,Green,Grey,Red,Yellow; 
 
 	
-	public static Color c1 = new Color();
+	public static Color weaponColour = new Color();
 
 	private static GameObject mushLight;
 	private static GameObject mushLight2;
@@ -211,7 +211,7 @@ public class staticStatus : MonoBehaviour {
 		txtLives = GameObject.FindWithTag ("txtLives");
 		txtWave = GameObject.FindWithTag ("txtWave");
 		
-		c1 = Color.black;
+		weaponColour = Color.black;
 		wavesAndLives ();
 		startWaveXP = Abilities.getExp();
 		startWaveCLevel = Abilities.getCicadaLevel();
@@ -368,7 +368,7 @@ public class staticStatus : MonoBehaviour {
 	
 	public static void intialize()
 	{
-		c1 = firstRandomWeapon();
+		weaponColour = firstRandomWeapon();
 		
 		for (int x = 1; x < 9; x ++)
 		{
@@ -399,28 +399,28 @@ public class staticStatus : MonoBehaviour {
 	
 	public static void fireweapon()
 	{
-		c1 = randomizeWeapon();
-		GameTime.colorVines(c1);
+		weaponColour = randomizeWeapon();
+		GameTime.colorVines(weaponColour);
 		
-		mushLight.GetComponent<SpriteRenderer>().color =  c1;
-		laser1.GetComponent<LineRenderer>().material.mainTexture = laserTextures[colourToNo(c1)];
-		laser1.GetComponent<MeshRenderer>().sharedMaterial.color = c1;
+		mushLight.GetComponent<SpriteRenderer>().color =  weaponColour;
+		laser1.GetComponent<LineRenderer>().material.mainTexture = laserTextures[colourToNo(weaponColour)];
+		laser1.GetComponent<MeshRenderer>().sharedMaterial.color = weaponColour;
 		
-		mushLight2.GetComponent<SpriteRenderer> ().color = c1;
-		laser2.GetComponent<LineRenderer>().material.mainTexture = laserTextures[colourToNo(c1)];
-		laser2.GetComponent<MeshRenderer>().sharedMaterial.color = c1;
+		mushLight2.GetComponent<SpriteRenderer> ().color = weaponColour;
+		laser2.GetComponent<LineRenderer>().material.mainTexture = laserTextures[colourToNo(weaponColour)];
+		laser2.GetComponent<MeshRenderer>().sharedMaterial.color = weaponColour;
 		
 		if(Abilities.visionshot > 0)
 		{
-			c1 = black;
+			weaponColour = black;
 			laser1.GetComponent<LineRenderer>().material.mainTexture = tRedLaser;
 			laser1.GetComponent<MeshRenderer>().sharedMaterial.color = black;
 
 			laser2.GetComponent<LineRenderer>().material.mainTexture = tRedLaser;
 			laser2.GetComponent<MeshRenderer>().sharedMaterial.color = black;
 
-			mushLight.GetComponent<SpriteRenderer>().color = c1;
-			mushLight2.GetComponent<SpriteRenderer> ().color = c1;
+			mushLight.GetComponent<SpriteRenderer>().color = weaponColour;
+			mushLight2.GetComponent<SpriteRenderer> ().color = weaponColour;
 		}		
 	}
 

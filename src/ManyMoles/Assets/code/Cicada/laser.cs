@@ -269,7 +269,7 @@ if(TutorialMode.tutorialmode && TutorialMode.tutorialSeq == 2){
 		if(Abilities.hardisinuse)
 			AccurateTime._AT.enemyHit();
 
-				GameTime.gt.colorVinesLerp (staticStatus.c1);
+				GameTime.gt.colorVinesLerp (staticStatus.weaponColour);
 
 
 		OSHookBridge.timedVibrate(100);
@@ -295,7 +295,7 @@ if(TutorialMode.tutorialmode && TutorialMode.tutorialSeq == 2){
 		if(Abilities.hardisinuse)
 			AccurateTime._AT.enemyHit();
 
-		GameTime.gt.colorVinesLerp (staticStatus.c1);
+		GameTime.gt.colorVinesLerp (staticStatus.weaponColour);
 
 		OSHookBridge.timedVibrate(100);
 		
@@ -311,7 +311,7 @@ if(TutorialMode.tutorialmode && TutorialMode.tutorialSeq == 2){
 		soundFXManager._soundFXManger.playSound (9);
 		soundFXManager._soundFXManger.playSound (10);
 
-		GameTime.gt.colorVinesLerp (staticStatus.c1);
+		GameTime.gt.colorVinesLerp (staticStatus.weaponColour);
 
 		line.SetPosition (1, staticStatus.target);
 		staticStatus.missed++;
