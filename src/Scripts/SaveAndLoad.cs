@@ -61,15 +61,15 @@ public class SaveAndLoad
     public static SaveAndLoad progress;
     public static bool saveGame;
 
-    static string fileName = "/Info.dat";
-    static string fileName2 = "/SaveGame.dat";
-    static string fileName2E = "/SaveGameExpert.dat";
-    static string fileName3 = "/Talents.dat";
+    static string unlocksFileName = "/Info.dat";
+    static string saveFileName = "/SaveGame.dat";
+    static string expertSaveFileName = "/SaveGameExpert.dat";
+    static string talentsFileName = "/Talents.dat";
 
     public static void SaveUnlocks()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(MelvotroInternal.internalPathName + fileName);
+        FileStream file = File.Create(MelvotroInternal.internalPathName + unlocksFileName);
         ActiveAbilities data = new ActiveAbilities();
         data.activeAbilityOneUnlocked = Abilities.visionActive;
         data.activeAbilityTwoUnlocked = Abilities.earthActive;
@@ -83,7 +83,7 @@ public class SaveAndLoad
     public static void SaveMyTalents()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(MelvotroInternal.internalPathName + fileName3);
+        FileStream file = File.Create(MelvotroInternal.internalPathName + talentsFileName);
         SavedTalents data = new SavedTalents();
         if (!saveGame)
         {
@@ -102,11 +102,11 @@ public class SaveAndLoad
 
     public static void LoadMyTalents()
     {
-        if (File.Exists(MelvotroInternal.internalPathName + fileName3))
+        if (File.Exists(MelvotroInternal.internalPathName + talentsFileName))
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            using FileStream file = File.Open(MelvotroInternal.internalPathName + fileName3, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + talentsFileName, FileMode.Open);
             SavedTalents data = (SavedTalents)bf.Deserialize(file);
             file.Close();
 
@@ -144,10 +144,10 @@ public class SaveAndLoad
 
 	public static void SaveLevel()
 	{
-        string tempFileName = fileName2;
+        string tempFileName = saveFileName;
         if (Abilities.hardisinuse)
         {
-            tempFileName = fileName2E;
+            tempFileName = expertSaveFileName;
         }
 		BinaryFormatter bf = new BinaryFormatter();
         FileStream file = File.Create(MelvotroInternal.internalPathName + tempFileName);
@@ -179,11 +179,11 @@ public class SaveAndLoad
 
     public static void Load()
     {
-        if (File.Exists(MelvotroInternal.internalPathName + fileName))
+        if (File.Exists(MelvotroInternal.internalPathName + unlocksFileName))
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            using FileStream file = File.Open(MelvotroInternal.internalPathName + fileName, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + unlocksFileName, FileMode.Open);
             ActiveAbilities data = (ActiveAbilities)bf.Deserialize(file);
             file.Close();
 
@@ -193,12 +193,12 @@ public class SaveAndLoad
             Abilities.hardcoreActive = data.hardCoreMode;
             AbilityTempSystem.ATS.unlock();
         }
-        else if (!File.Exists(MelvotroInternal.internalPathName + fileName))
+        else if (!File.Exists(MelvotroInternal.internalPathName + unlocksFileName))
         {
             //what wll happen if there is no info file? nothing
         }
-        LoadFile(fileName2,mainmenuRef.sNormalWaveContinue,mainmenuRef.sContinueGame);
-        LoadFile(fileName2E, mainmenuRef.sExperWaveContinue, mainmenuRef.sContinueExpert);
+        LoadFile(saveFileName,mainmenuRef.sNormalWaveContinue,mainmenuRef.sContinueGame);
+        LoadFile(expertSaveFileName, mainmenuRef.sExperWaveContinue, mainmenuRef.sContinueExpert);
 
     }
 
@@ -241,14 +241,14 @@ public class SaveAndLoad
 
     public static void LoadGameState()
     {
-        if (File.Exists(MelvotroInternal.internalPathName + fileName2))
+        if (File.Exists(MelvotroInternal.internalPathName + saveFileName))
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            using FileStream file = File.Open(MelvotroInternal.internalPathName + fileName2, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + saveFileName, FileMode.Open);
             SavedGameState data = (SavedGameState)bf.Deserialize(file);
             file.Close();
-            File.Delete(MelvotroInternal.internalPathName + fileName2);
+            File.Delete(MelvotroInternal.internalPathName + saveFileName);
             //check the data isnt broken
             bool dataIsFine = true;
             if (data.currentLevel > 50 || data.currentLevel < 0 || data.currentLives < 0)
@@ -283,14 +283,14 @@ public class SaveAndLoad
 
     public static void LoadGameStateExpert()
     {
-        if (File.Exists(MelvotroInternal.internalPathName + fileName2E) && Abilities.hardcoreActive)
+        if (File.Exists(MelvotroInternal.internalPathName + expertSaveFileName) && Abilities.hardcoreActive)
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveDataBinder();
-            using FileStream file = File.Open(MelvotroInternal.internalPathName + fileName2E, FileMode.Open);
+            using FileStream file = File.Open(MelvotroInternal.internalPathName + expertSaveFileName, FileMode.Open);
             SavedGameState data = (SavedGameState)bf.Deserialize(file);
             file.Close();
-            File.Delete(MelvotroInternal.internalPathName + fileName2E);
+            File.Delete(MelvotroInternal.internalPathName + expertSaveFileName);
 
             staticStatus.wave = data.currentLevel;
             staticStatus.lives = data.currentLives;
