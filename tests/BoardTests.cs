@@ -211,7 +211,7 @@ public class BoardTests
             Continue(game);
             string menu = game.Send("tap Cog\nclick SaveQuit\nwait 1");
             Assert.Contains("ContinueWave: WAVE 4", menu);
-            Assert.StartsWith("wave 4  lives 1  score 20", Host.Line(Continue(game), "wave"));
+            Assert.StartsWith("wave 4  lives 1  score 20  remaining 28  missed 0", Host.Line(Continue(game), "wave"));
             string exit = game.Send("tap Cog\nclick ExitMenu\nwait 1");
             Assert.DoesNotContain("Continue", Host.Line(exit, "buttons"));
             Assert.True(File.Exists(Path.Combine(game.Data, "cache", "Talents.dat")));

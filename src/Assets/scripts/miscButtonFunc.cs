@@ -274,6 +274,7 @@ public class miscButtonFunc : MonoBehaviour {
 	
 	
 	public void loadingScreenContinue(){
+		GameTime.MinnowReset();
 		loadingScreen.SetActive(true);
 		
 		SaveAndLoad.LoadGameState();
@@ -293,6 +294,7 @@ public class miscButtonFunc : MonoBehaviour {
 	
 	public void loadingScreenContinueExpert(){
 		
+		GameTime.MinnowReset();
 		Abilities.hcmode();
 		loadingScreen.SetActive(true);
 		SaveAndLoad.LoadGameStateExpert();
